@@ -1,0 +1,51 @@
+using UnityEngine;
+
+public class Ingridient : MonoBehaviour
+{
+	/// <summary>
+	/// Same icon as opened, only drawn at 30% alpha to look locked.
+	/// </summary>
+	public void setEmpty()
+	{
+		UISprite componentInChildren = base.GetComponentInChildren<UISprite>();
+		componentInChildren.spriteName = this.icon_type;
+		componentInChildren.color = this.Locked;
+	}
+
+	public void setOpened()
+	{
+		UISprite componentInChildren = base.GetComponentInChildren<UISprite>();
+		componentInChildren.spriteName = this.icon_type;
+		componentInChildren.color = this.Unlocked;
+	}
+
+	/// <summary>
+	/// Zero or negative counts clear the label instead of showing "0"; a missing label is ignored.
+	/// </summary>
+	public void setCount(int c)
+	{
+		if (this.CountLabel != null)
+		{
+			if (c > 0)
+			{
+				this.CountLabel.text = c.ToString();
+			}
+			else
+			{
+				this.CountLabel.text = string.Empty;
+			}
+		}
+	}
+
+	public string type;
+
+	public string icon_type;
+
+	public UILabel CountLabel;
+
+	public BarController.IngridientType IngridientType;
+
+	private Color Locked = new Color(1f, 1f, 1f, 0.3f);
+
+	private Color Unlocked = new Color(1f, 1f, 1f, 1f);
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PlayerInfo : MonoBehaviour {
+
+	public Text NameText;
+	public Text RankText;
+	public Text ScoresText;
+
+	void Awake(){
+
+	}
+
+	void Update () {
+	
+	}
+
+	/// <summary>
+	/// Any text field left unassigned is skipped.
+	/// </summary>
+	public void SetInfo(string player, int rank, int scores){
+		if (NameText != null) {
+			NameText.text = player;
+		}
+		if (RankText != null) {
+			RankText.text = rank.ToString();
+		}
+		if (ScoresText != null) {
+			ScoresText.text = scores.ToString();
+		}
+	}
+}

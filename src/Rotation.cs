@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class Rotation : MonoBehaviour {
+	
+	public Vector3 RotationAngle;
+	public float RotationSpeed;
+
+	private Transform T;
+	void Awake()
+	{
+		T = transform;
+	}
+	void FixedUpdate () {
+		RotationAngle.Set(RotationSpeed*RotationAngle.x,RotationSpeed*RotationAngle.y,RotationSpeed*RotationAngle.z); 
+		// Turns by the scaled angle every physics step, in local space.
+		T.Rotate(RotationAngle);
+	}
+}
