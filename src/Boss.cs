@@ -235,8 +235,8 @@ public class Boss : MonoBehaviour
           ring.GetComponent<Effect> ().setScale (70.0f / (float)T.localScale.x, 2.0f);
           last_effect_time = Time.time;
           if (GameController.HexagonEnabled) {
-            var pos = Camera.main.WorldToScreenPoint (T.position);
-            Oscilator.Instance.setCircleScreen (pos.x, pos.y);
+            var screen_pos = Camera.main.WorldToScreenPoint (T.position);
+            Oscilator.Instance.setCircleScreen (screen_pos.x, screen_pos.y);
           }
         }
       } else {
@@ -251,8 +251,8 @@ public class Boss : MonoBehaviour
         // The one-second delay lets the death effects play before the object is destroyed.
         Invoke("Destroy", 1f);
         if (GameController.HexagonEnabled) {
-          var pos = Camera.main.WorldToScreenPoint (T.position);
-          Oscilator.Instance.setCircleScreen (pos.x, pos.y);
+          var screen_pos = Camera.main.WorldToScreenPoint (T.position);
+          Oscilator.Instance.setCircleScreen (screen_pos.x, screen_pos.y);
         }
         // Reward scales with BossID: boss 3 awards 1500 crystals.
         StatsController.addBlueCrystals(500 * BossID);
@@ -325,7 +325,7 @@ public class Boss : MonoBehaviour
     else if (col.tag == "bomb")
     {
       Missile component = col.GetComponent<Missile>();
-      if (component.TypeOfMissile == Missile.MissileTypes.Hommers)
+      if (component.TypeOfMissile == MissileType.player)
       {
         this.DemageEnemy(col.transform.position, (int)((float)StatsController.missilePower * PlayerController.missile_bonus_power));
         // Set after DemageEnemy, so it only affects the colour of a popup still pending.

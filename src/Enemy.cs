@@ -515,7 +515,7 @@ public class Enemy : MonoBehaviour
         {
             Missile proj = col.GetComponent<Missile>();
            
-            if (proj.TypeOfMissile == Missile.Missiles.classic)
+            if (proj.TypeOfMissile == MissileType.player)
             {
                 // Deals MaxHealth plus the random bonus, enough to kill from full health before
                 // any crit.

@@ -61,7 +61,7 @@ public class LeaderList : MonoBehaviour {
 		int baseline = 50550;
 		foreach(string badname in PlayerNames){
 			PlayerScores.Add(badname, baseline);
-			baseline -= Random.Range(240,290)*10;
+			baseline -= UnityEngine.Random.Range(240,290)*10;
 			if(baseline<0) baseline = 0;
 		}
 	}

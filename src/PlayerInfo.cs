@@ -3,9 +3,9 @@ using UnityEngine.UI;
 
 public class PlayerInfo : MonoBehaviour {
 
-	public Text NameText;
-	public Text RankText;
-	public Text ScoresText;
+	public UnityEngine.UI.Text NameText;
+	public UnityEngine.UI.Text RankText;
+	public UnityEngine.UI.Text ScoresText;
 
 	void Awake(){
 

@@ -1,0 +1,350 @@
+// The game's scenes, built in code with the Inspector values the scripts read (no scene files are
+// written). Scene 0: the loading screen. Scene 1: the game. Scene 2: the explosion test. Prefabs are
+// blank placeholders with the components and fields the code reads; there is no art.
+using System.Collections.Generic;
+using UnityEngine;
+using static Build;
+
+static class Scenes
+{
+	public static void Register()
+	{
+		Host.RegisterScene(0, Loading);
+		Host.RegisterScene(1, Game);
+		Host.RegisterScene(2, ExplosionTest);
+	}
+
+	static void Camera()
+	{
+		var cam = Obj("Main Camera", null, 0, 0, -100);
+		cam.tag = "MainCamera";
+		Add<UnityEngine.Camera>(cam);
+	}
+
+	static void Loading()
+	{
+		Clear();
+		Camera();
+		var login = Obj("LoginScreen");
+		Add<LoginScreen>(login, l =>
+		{
+			l.LoadingBar = Add<UISprite>(Obj("LoadingBar", login), s => s.fillAmount = 0);
+			l.HintLabel = Label("HintLabel", login);
+		});
+	}
+
+	static void ExplosionTest()
+	{
+		Clear();
+		Camera();
+		var ground = Obj("Ground", null, 0, 0, 10);
+		Box(ground, 178, 100, 1);
+		var boom = Prefab("Explosion", null, typeof(Effect));
+		Add<Test>(Obj("Test"), t => t.Explosion = boom);
+		for (int i = 0; i < 5; i++)
+		{
+			var trash = Obj("Trash" + i, null, -40 + i * 20, -10, 0);
+			trash.tag = "trash";
+			Box(trash, 5, 5);
+			Add<Rigidbody>(trash);
+		}
+		var crystal = Prefab("RedCrystal");
+		var box = Obj("MagicBox", null, 60, -30, 0);
+		Box(box, 10, 10);
+		Add<MagicBox>(box, m => m.RedCrystal = crystal);
+	}
+
+	static GameObject SoundPrefab(string name)
+	{
+		var g = Prefab(name, null, typeof(AudioSource), typeof(Sound));
+		g.GetComponent<Sound>().time_destroy = 2;
+		return g;
+	}
+
+	static GameObject EffectPrefab(string name) { return Prefab(name, null, typeof(Effect)); }
+
+	static GameObject Enemy(int id)
+	{
+		var e = Prefab("Enemy" + id, "ship", typeof(Enemy));
+		Box(e, 8, 8);
+		var en = e.GetComponent<Enemy>();
+		en.ID = id;
+		en.Speed = 1 + id * 0.1f;
+		en.MaxHealth = 60 + id * 20;
+		en.Direction = new Vector2(-1, 1);
+		en.Modifier = 0.5f;
+		en.MovementType = id % 3 == 0 ? global::Enemy.TrajectoryType.Diagonal : id % 3 == 1 ? global::Enemy.TrajectoryType.Line : global::Enemy.TrajectoryType.Sin;
+		en.DiagonalSize = new float[] { -40, 40 };
+		en.ShipParts = new List<GameObject>();
+		return e;
+	}
+
+	static void Game()
+	{
+		Clear();
+		Camera();
+		bool mobile = Application.isMobilePlatform;
+
+		// ---- prefabs that ObjectStorage hands out by name ----
+		var storage = new List<GameObject>();
+		foreach (var n in new[] { "SimpleBullet", "ufo_bullet", "FlashBullet", "SnowBullet", "flappy3d" })
+		{
+			var b = Prefab(n, "bullet", typeof(Bullet));
+			Box(b, 2, 2);
+			storage.Add(b);
+		}
+		foreach (var n in new[] { "ice_missile", "flappymissile", "boss_missile" })
+		{
+			var m = Prefab(n, "bomb", typeof(Missile));
+			Box(m, 3, 3);
+			m.GetComponent<Missile>().Speed = 2;
+			if (n == "boss_missile") m.GetComponent<Missile>().TypeOfMissile = MissileType.boss;
+			storage.Add(m);
+		}
+		foreach (var n in new[] { "ExplosionE", "ExplosionM", "ExplosionA", "EndExplosion", "HealEffect", "RingEffect", "DamageFire",
+			"BossDamageM", "Collapse", "aliensteal", "EnergyExplosion" })
+			storage.Add(EffectPrefab(n));
+		foreach (var n in new[] { "DamageText", "LevelText" })
+			storage.Add(Prefab(n, null, typeof(GUIText), typeof(SmoothMove)));
+		storage.Add(Prefab("ShipHP", null, typeof(UISprite)));
+		foreach (var n in new[] { "crystal_0", "crystal_1", "crystal_2" }) storage.Add(Prefab(n));
+		var play = Prefab("Play", null, typeof(MenuObject));
+		Box(play, 8, 4);
+		storage.Add(play);
+		foreach (var kind in new[] { "energy", "rage", "hp" })
+			storage.Add(ItemPrefab("Item_" + kind, (ItemType)System.Enum.Parse(typeof(ItemType), kind)));
+		foreach (var n in new[] { "GreenCrystal", "GreenCrystalM", "Diamond" }) storage.Add(ItemPrefab(n, ItemType.crystal));
+		for (int i = 1; i <= 3; i++) storage.Add(AsteroidPrefab("Asteroid" + i + "M", i == 2, i == 3));
+		storage.Add(AsteroidPrefab("mine_asteroid1", false, false));
+		storage.Add(AsteroidPrefab("mine_asteroid2", false, false));
+		var ships = new List<GameObject>();
+		foreach (var n in new[] { "Firefly", "FlappyFighter", "Nighthawk", "Ufo", "Miner" })
+			ships.Add(Prefab(n, null, typeof(Ship)));
+		var weapons = new List<GameObject>();
+		var iface = new List<GameObject>();
+
+		// ---- the singletons ----
+		var trash = Obj("Trash");
+		var os = Obj("ObjectStorage");
+		Add<ObjectStorage>(os, o => { o.Storage = storage; o.WeaponStorage = weapons; o.InterfaceStorage = iface; o.ShipStorage = ships; o.Trash = trash.transform; });
+
+		var statsObj = Obj("StatsController");
+		Add<StatsController>(statsObj, s => s.RageColor = new Color(1, 0, 0, 1));
+		Add<Translation>(Obj("Translation"), t => t.BossReplics = new[] { Translation.TextType.CatEmotion1 });
+		Add<AdController>(Obj("AdController"));
+
+		var sound = Obj("SoundController");
+		Add<SoundController>(sound, s =>
+		{
+			s.LaserList = new List<GameObject> { SoundPrefab("Laser") };
+			s.ExplosionList = new List<GameObject> { SoundPrefab("Explosion") };
+			s.MusicList = new List<AudioClip> { new AudioClip { name = "Track1" }, new AudioClip { name = "Track2" }, new AudioClip { name = "Track3" } };
+			s.MegaKills = new List<GameObject> { SoundPrefab("DoubleKill"), SoundPrefab("TripleKill"), SoundPrefab("MegaKill") };
+			s.MusicPlayer = Add<AudioSource>(Obj("MusicPlayer", sound));
+			foreach (var f in typeof(SoundController).GetFields())
+				if (f.FieldType == typeof(GameObject)) f.SetValue(s, SoundPrefab(f.Name));
+		});
+		var stream = Obj("MusicStream");
+		Wired<MusicStream>(stream, m => m.MusicSource = Add<AudioSource>(Obj("MusicSource", stream)));
+
+		var hintObj = Obj("HintController");
+		Wired<HintController>(hintObj);
+
+		// the hexagon matrix
+		var matrix = Obj("MatrixController", null, 0, 0, 40);
+		Add<Generator>(matrix);
+		Add<Oscilator>(matrix);
+		var hexagons = new List<GameObject>();
+		for (int i = 1; i <= 6; i++)
+		{
+			var h = Prefab("Hexagon" + i, null, typeof(Hexagon), typeof(Renderer));
+			h.GetComponent<Hexagon>().ID = i;
+			var mat = new Material { name = "hex" + i };
+			mat.SetColor("_TintColor", new Color(0.1f * i, 0.2f, 1 - 0.1f * i, 0.5f));
+			h.GetComponent<Renderer>().sharedMaterial = mat;
+			hexagons.Add(h);
+		}
+
+		// ---- screens ----
+		var levels = Panel("LevelsScreen", null, true);
+		var gameScreen = Panel("GameScreen", null);
+		var shopScreen = Panel("ShopScreen", null);
+		var barScreen = Panel("BarScreen", null);
+
+		// the level map
+		var menu = Obj("LevelMenu", levels);
+		var lm = Add<LevelMenu>(menu);
+		lm.LevelList = new List<GameObject>();
+		lm.HiddenLevels = new List<GameObject>();
+		lm.PlanetList = new List<GameObject>();
+		for (int p = 1; p <= 6; p++)
+		{
+			float px = -75 + (p - 1) * 30;
+			var planet = Obj("Planet" + p, menu, px, 0, 0);
+			var lp = Add<LevelPlanet>(planet);
+			for (int s = 1; s <= 3; s++)
+			{
+				var sub = Obj("Level" + p + "-" + s, planet, 0, 22 - s * 12, -5);
+				Box(sub, 8, 8);
+				Add<LevelButton>(sub);
+				Add<MenuObject>(sub, m => { m.Target = menu; m.message = "Level" + p; m.value = s; });
+				lp.Sublevels[s - 1] = sub;
+			}
+			lm.LevelList.Add(planet);
+			if (p > 1)
+			{
+				var hidden = Obj("Hidden" + p, menu, px, 0, -5);
+				Box(hidden, 20, 40);
+				Add<MenuObject>(hidden, m => { m.Target = menu; m.message = "OnLocked"; });
+				lm.HiddenLevels.Add(hidden);
+			}
+			var globe = Obj("Globe" + p, menu, px, -35, 0);
+			Box(globe, 10, 10);
+			Add<EarthController>(globe);
+			lm.PlanetList.Add(globe);
+		}
+		var ifaceObj = Obj("Interface");
+		lm.SurvivalButton = Button("SurvivalButton", menu, 70, 40, ifaceObj, "StartSurvival").gameObject;
+		lm.LockedSurvival = Obj("LockedSurvival", menu);
+		lm.Message = Label("Message", menu, "").gameObject;
+		lm.Message.GetComponent<UILabel>().text = "Complete the planet before !";
+
+		// ---- the stage ----
+		var playUi = Panel("PlayInterface", gameScreen, true);
+		var player = Obj("Player", gameScreen, -67, 0, 0);
+		player.tag = "player";
+		Box(player, 8, 6);
+		var pc = Add<PlayerController>(player);
+		Add<MovementController>(player, m => m.Limits = new Rect(-85, -45, 100, 90));
+		var joy = Add<ScreenJoystick>(player, j =>
+		{
+			j.RaycastBox = Box(Obj("JoystickArea", gameScreen, -40, 0, 20), 100, 100, 1);
+			j.SkillZones = new BoxCollider[] { Box(Obj("SkillZone", playUi, 70, -45, 20), 40, 10, 1) };
+		});
+		pc.RaycastPlane = Obj("RaycastPlane", gameScreen, 0, 0, 30);
+		Box(pc.RaycastPlane, 200, 120, 1);
+		pc.SkillPanel = Obj("SkillPanel", playUi, 70, -45, 0);
+		Box(pc.SkillPanel, 40, 10, 1);
+		pc.ShipParts = new List<GameObject>();
+		pc.TargetPrefab = Prefab("Target");
+		pc.StartPosition = player.transform;
+
+		var gc = Obj("GameController");
+		Add<GameController>(gc, g =>
+		{
+			g.isMobile = mobile;
+			g.SimulateMobile = !mobile;
+			g.EnemyStorage = new List<GameObject>();
+			for (int i = 1; i <= 8; i++) g.EnemyStorage.Add(Enemy(i));
+			g.SpaceSpheres = new List<GameObject>();
+			for (int i = 0; i < 21; i++) g.SpaceSpheres.Add(Prefab(i == 20 ? "RageSky" : "Sky" + i));
+			g.PlanetList = new List<GameObject>();
+			g.PlanetPrefabs = new List<GameObject>();
+			g.AlienAvatars = new List<GameObject>();
+			g.ShipGroups = new List<GameObject>();
+			for (int p = 1; p <= 6; p++)
+			{
+				var cfg = Obj("PlanetConfig" + p, gc);
+				Add<LevelEditor>(cfg, le =>
+				{
+					le.ShipTypes = new List<int> { 1, 2, p + 2 };
+					le.LevelWaves = new[] { 1, 2, 3 };
+					le.SubLevelsStartSpawn = new[] { 1.5f, 1.2f, 1f };
+					le.SpawnMaxTime = 1.5f;
+					le.AsteroidSpawnTime = 6;
+					le.Stars = Add<ParticleSystem>(Obj("Stars", cfg));
+				});
+				g.PlanetList.Add(cfg);
+				var world = Prefab("World" + p, null, typeof(EarthController));
+				world.transform.localPosition = new Vector3(-80, 0, 5);
+				Box(world, 10, 100);
+				g.PlanetPrefabs.Add(world);
+				g.AlienAvatars.Add(Prefab("Alien" + p));
+				var group = Prefab("Group" + p);
+				for (int i = 0; i < 3; i++)
+				{
+					var slot = Obj("Slot" + i, group, 95, -20 + i * 20, 0);
+					Add<Enemy>(slot, e => { e.Modifier = 0.5f; e.MovementType = global::Enemy.TrajectoryType.Line; });
+					slot.GetComponent<Enemy>().enabled = false;
+				}
+				g.ShipGroups.Add(group);
+			}
+			g.SpeakList = new List<GameObject> { Prefab("Speak1"), Prefab("Speak2") };
+			g.HexagonsList = hexagons;
+			g.TurrelArray = new List<TurrelPlace>();
+			g.ComponentList = new List<GameObject>();
+			g.ColorsList = new List<Color>();
+			g.PlanetPlace = Obj("PlanetPlace", gameScreen);
+			g.SpacePlace = Obj("SpacePlace", gameScreen, 0, 0, 60);
+			g.AlienPlace = Obj("AlienPlace", gameScreen, 60, 35, 0);
+			g.MatrixController = matrix;
+			g.SpawnLine = new Vector2(95, 0);
+			g.SpawnLimitsY = new[] { -40f, 40f };
+			g.MusicPlayer = sound.GetComponent<SoundController>().MusicPlayer;
+			g.IceMaterial = new Material { name = "Ice" };
+			g.FireMaterial = new Material { name = "Fire" };
+			g.GameOverSpeak = Prefab("GameOverSpeak");
+		});
+
+		// ---- the interface ----
+		Add<Interface>(ifaceObj, i =>
+		{
+			i.LevelsScreen = levels;
+			i.ShopScreen = shopScreen;
+			i.BarScreen = barScreen;
+			i.GameScreen = gameScreen;
+			i.PlayInterface = playUi;
+			i.PauseButton = Panel("PauseButton", playUi, true);
+			i.PauseMenu = Panel("PauseMenu", gameScreen);
+			i.LoseMenu = Panel("LoseMenu", gameScreen);
+			i.ResultScreen = Panel("ResultScreen", gameScreen);
+			i.ReviveMenu = Panel("ReviveMenu", gameScreen);
+			i.BuildInterface = Panel("BuildInterface", gameScreen);
+			i.BuildButton = Panel("BuildButton", playUi, true);
+			i.InventoryScreen = Panel("InventoryScreen", gameScreen);
+			i.BossHP = Panel("BossHP", playUi);
+			i.BossHPBar = Add<UISprite>(Obj("BossHPBar", i.BossHP));
+			i.AlienText = Panel("AlienText", gameScreen);
+			i.BlackPlane = Panel("BlackPlane", gameScreen);
+			i.CatHint = Add<HintPanel>(Panel("CatHint", null), h => h.HintText = Label("CatText", h.gameObject));
+			i.InvadersLabel = Label("InvadersReward", i.ResultScreen);
+			i.TurretsLabel = Label("TurretReward", i.ResultScreen);
+			i.AlcoholLabel = Label("AlcoholReward", i.ResultScreen);
+			i.BossLabel = Label("BossReward", i.ResultScreen);
+			i.TotalLabel = Label("TotalReward", i.ResultScreen);
+			i.WavesLabel = Label("Waves", i.ResultScreen);
+			i.RecordLabel = Obj("NewRecord", i.ResultScreen);
+			i.RevivePriceLabel = Label("RevivePrice", i.ReviveMenu);
+			var tutorial = Prefab("Tutorial", null, typeof(Tutorial));
+			i.TutorialPrefab = tutorial;
+			var rain = Prefab("RainCrystal", null, typeof(RewardBox));
+			Box(rain, 6, 6);
+			i.RainCrystal = rain;
+			var sell = Prefab("SellTag", null, typeof(UpgradeButton));
+			sell.GetComponent<UpgradeButton>().sell_button = true;
+			Box(sell, 8, 6);
+			i.SellTag = sell;
+			i.ShakeIcons = new List<Sprite>();
+			for (int s = 0; s <= 14; s++) i.ShakeIcons.Add(new Sprite { name = "Shake" + s });
+		});
+		ifaceObj.GetComponent<Interface>().Ads = Host.Find("AdController").GetComponent<AdController>();
+	}
+
+	static GameObject ItemPrefab(string name, ItemType type)
+	{
+		var g = Prefab(name, "item", typeof(Item));
+		g.GetComponent<Item>().Type = type;
+		Box(g, 4, 4);
+		return g;
+	}
+
+	static GameObject AsteroidPrefab(string name, bool ice, bool fire)
+	{
+		var g = Prefab(name, "trash", typeof(Asteroid));
+		var a = g.GetComponent<Asteroid>();
+		a.Ice = ice;
+		a.Fire = fire;
+		Box(g, 6, 6);
+		return g;
+	}
+}
