@@ -105,7 +105,11 @@ static class Scenes
 			"BossDamageM", "Collapse", "aliensteal", "EnergyExplosion" })
 			storage.Add(EffectPrefab(n));
 		foreach (var n in new[] { "DamageText", "LevelText" })
-			storage.Add(Prefab(n, null, typeof(GUIText), typeof(SmoothMove)));
+		{
+			var text = Prefab(n, null, typeof(GUIText), typeof(SmoothMove), typeof(Text));
+			text.GetComponent<Text>().time_destroy = 2;
+			storage.Add(text);
+		}
 		storage.Add(Prefab("ShipHP", null, typeof(UISprite)));
 		foreach (var n in new[] { "crystal_0", "crystal_1", "crystal_2" }) storage.Add(Prefab(n));
 		var play = Prefab("Play", null, typeof(MenuObject));
@@ -193,6 +197,7 @@ static class Scenes
 			lm.LevelList.Add(planet);
 			if (p > 1)
 			{
+				planet.SetActive(false);
 				var hidden = Obj("Hidden" + p, menu, px, 0, -5);
 				Box(hidden, 20, 40);
 				Add<MenuObject>(hidden, m => { m.Target = menu; m.message = "OnLocked"; });

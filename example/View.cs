@@ -19,7 +19,7 @@ static class View
 		if (Host.LoadedScene != 1 || GameController.Instance == null) return;
 		o.WriteLine(string.Format("crystals: blue {0} red {1} green {2}", StatsController.BlueCrystals, StatsController.RedCrystals, StatsController.GreenCrystals));
 		if (Interface.Instance.GameScreen.activeSelf)
-			o.WriteLine(string.Format("energy {0}/{1}  HP {2}  planet {3}/{4}  wave {5}/{6}  level {7}-{8}  enemies {9}", StatsController.Energy, StatsController.MaxEnergy,
+			o.WriteLine(string.Format("energy {0}/{1}  HP {2}  alcohol {3}/{4}  wave {5}/{6}  planet {7} level {8}  enemies {9}", StatsController.Energy, StatsController.MaxEnergy,
 				StatsController.UniversalHP, StatsController.EarthHP, StatsController.getPlanetMaxHP(), GameController.Instance.wave_count, GameController.MaxWaveNumber,
 				GameController.Instance.getPlanet(), GameController.Instance.getLevel(), GameObject.FindGameObjectsWithTag("ship").Length));
 	}

@@ -32,6 +32,27 @@ public abstract class GameTest
 		return Log.ToString().Substring(mark);
 	}
 
+	/// <summary>Plays like a person for some seconds: keeps the ship at the height of the nearest enemy and fires.</summary>
+	protected void Fight(float seconds)
+	{
+		for (float t = 0; t < seconds; t += 0.1f)
+		{
+			var me = PlayerController.Instance.transform.position;
+			var target = GameObject.FindGameObjectsWithTag("ship").OrderBy(s => s.transform.position.x).FirstOrDefault();
+			if (target != null && Mathf.Abs(target.transform.position.y - me.y) > 2)
+				Do(target.transform.position.y > me.y ? "key W 0.1" : "key S 0.1");
+			Do("button Fire1", "wait 0.1");
+		}
+	}
+
+	/// <summary>Starts stage 1-1 from the map and clicks through its tutorial tips.</summary>
+	protected void FirstStage()
+	{
+		StartGame();
+		Do("click Level1-1", "wait 1");
+		for (int i = 0; i < 3; i++) Do("press Tutorial(Clone) Next");
+	}
+
 	protected static GameObject Find(string name) { return Host.Find(name); }
 
 	protected void NoErrors() { Assert.Equal("", string.Join("\n", Host.Errors)); }
