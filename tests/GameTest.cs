@@ -13,7 +13,7 @@ public abstract class GameTest
 	protected void Start(params string[] args)
 	{
 		Host.Out = Log;
-		Program.Start(args);
+		Program.Start(args.Concat(new[] { "--seed", "7" }).ToArray());
 	}
 
 	/// <summary>Starts, lets the loading screen load the game and returns on the level map.</summary>
