@@ -121,6 +121,18 @@ static class Scenes
 		for (int i = 1; i <= 3; i++) storage.Add(AsteroidPrefab("Asteroid" + i + "M", i == 2, i == 3));
 		storage.Add(AsteroidPrefab("mine_asteroid1", false, false));
 		storage.Add(AsteroidPrefab("mine_asteroid2", false, false));
+		// the bosses and their weapons
+		var mine = Prefab("BossMine", "bomb", typeof(Missile));
+		mine.GetComponent<Missile>().TypeOfMissile = MissileType.mine;
+		Box(mine, 4, 4);
+		var orb = Prefab("EnergyOrb", "bomb", typeof(Missile));
+		orb.GetComponent<Missile>().TypeOfMissile = MissileType.boss;
+		Box(orb, 4, 4);
+		storage.Add(mine);
+		storage.Add(orb);
+		string[] bossNames = { "Destroyer", "BeerBoss", "Boss3", "Boss4", "Boss5", "Boss6" };
+		for (int id = 1; id <= 6; id++)
+			storage.Add(BossPrefab(bossNames[id - 1], id));
 		var ships = new List<GameObject>();
 		foreach (var n in new[] { "Firefly", "FlappyFighter", "Nighthawk", "Ufo", "Miner" })
 			ships.Add(Prefab(n, null, typeof(Ship)));
@@ -333,6 +345,66 @@ static class Scenes
 			for (int s = 0; s <= 14; s++) i.ShakeIcons.Add(new Sprite { name = "Shake" + s });
 		});
 		ifaceObj.GetComponent<Interface>().Ads = Host.Find("AdController").GetComponent<AdController>();
+	}
+
+	static GameObject BossPrefab(string name, int id)
+	{
+		var g = Prefab(name, "boss");
+		g.transform.localPosition = new Vector3(60, 0, 0);
+		Box(g, 20, 20);
+		var boss = Add<Boss>(g, b =>
+		{
+			b.BossID = id;
+			b.Speed = 1;
+			b.Direction = new Vector2(0, 1);
+			b.MaxHealth = 800 + 200 * id;
+			b.ShipParts = new List<GameObject>();
+			b.CrashParts = new List<GameObject>();
+			b.ExplosionParts = new List<GameObject>();
+			b.Shield = Obj("Shield", g);
+			for (int i = 0; i < 4; i++)
+			{
+				b.CrashParts.Add(Obj("Part" + i, g));
+				b.ExplosionParts.Add(Prefab(name + "Debris" + i));
+			}
+		});
+		var lights = new GameObject[3];
+		for (int i = 0; i < 3; i++) lights[i] = Obj("Light" + i, g);
+		switch (id)
+		{
+			case 1: Add<Boss1Behaviour>(g, b => b.LightArray = lights); break;
+			case 2:
+				var laser = Obj("Laser", g, -40, 0, 0);
+				laser.tag = "boss";
+				Box(laser, 80, 2);
+				Add<Boss2Behaviour>(laser, b => b.rotationSpeed = new Vector3(0, 0, 1));
+				break;
+			case 3:
+				var zone = Prefab("IceZone", "boss_ice", typeof(IceZone));
+				zone.GetComponent<IceZone>().permanent = true;
+				Box(zone, 10, 10);
+				Add<Boss3Behaviour>(g, b =>
+				{
+					b.IceZone = zone;
+					b.LightArray1 = lights;
+					for (int i = 0; i < b.ZonesPoint.Length; i++) b.ZonesPoint[i] = new Vector3(-60 + i * 15, i % 2 == 0 ? 25 : -25, 0);
+				});
+				break;
+			case 4: Add<Boss4Behaviour>(g, b => { b.LightArray1 = lights; b.LightArray2 = new[] { Obj("Light3", g), Obj("Light4", g), Obj("Light5", g) }; b.RadioLight = Obj("RadioLight", g); }); break;
+			case 5: Add<Boss5Behaviour>(g, b => { b.LightArray1 = lights; b.Orb = Obj("Orb", g); }); break;
+			case 6:
+				var lazer = Prefab("Lazer", "boss", typeof(Bullet));
+				Box(lazer, 120, 2);
+				Add<Boss6Behaviour>(g, b =>
+				{
+					b.Lazer = lazer;
+					b.LightArray1 = lights;
+					b.RadioLight = Obj("RadioLight", g);
+					for (int i = 0; i < 4; i++) b.LazerPositions[i] = new Vector3(-60, -15 + i * 10, 0);
+				});
+				break;
+		}
+		return g;
 	}
 
 	static GameObject ItemPrefab(string name, ItemType type)
