@@ -220,6 +220,7 @@ static class Scenes
 			Add<EarthController>(globe);
 			lm.PlanetList.Add(globe);
 		}
+		Add<TweenScript>(Obj("Comet", levels, -80, 45, 10), t => { t.Target = new Vector3(80, 45, 10); t.MoveTime = 4; });
 		var ifaceObj = Obj("Interface");
 		lm.SurvivalButton = Button("SurvivalButton", menu, 70, 40, ifaceObj, "StartSurvival").gameObject;
 		lm.LockedSurvival = Obj("LockedSurvival", menu);

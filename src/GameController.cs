@@ -1272,8 +1272,8 @@ public class GameController : MonoBehaviour {
 		if (planet == 6)
 			Boss = ObjectStorage.Instance.GetObject("Boss6");
 		if(Boss!=null){
-			GameObject instance = (GameObject )Instantiate(Boss,Boss.transform.position,Boss.transform.localRotation);
-			ShipList.Add(instance);
+			Boss = (GameObject )Instantiate(Boss,Boss.transform.position,Boss.transform.localRotation);
+			ShipList.Add(Boss);
 		}
 	}
 	

@@ -188,11 +188,11 @@ public class RecipeButton : MonoBehaviour
 
                 Select();
             } else {
-                // The shortfall is always worked out from red crystals, whatever the grade. With
-                // 20 red and a price of 50 the hint shows 30; the absolute value keeps it
-                // positive.
-                int hint_price = Mathf.Abs(StatsController.RedCrystals - recipe.price);
-                HintController.Instance.ShowCrystalsHint(HintController.HintType.NeedMoreCrystalsR, hint_price.ToString());
+                // The shortfall is worked out from the crystals this grade is paid in. With 20
+                // crystals and a price of 50 the hint shows 30.
+                bool blue = recipe.grade <= 3;
+                int hint_price = Mathf.Abs((blue ? StatsController.BlueCrystals : StatsController.RedCrystals) - recipe.price);
+                HintController.Instance.ShowCrystalsHint(blue ? HintController.HintType.NeedMoreCrystalsB : HintController.HintType.NeedMoreCrystalsR, hint_price.ToString());
 
                 SoundController.Instance.OutOfMoney();
             }

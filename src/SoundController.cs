@@ -241,13 +241,12 @@ public class SoundController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Random.Range with ints excludes the max, so rnd is 0..Count-1, while getTrack is 1-based: 0
-	/// maps to the first track and the last track is never chosen. An empty MusicList throws in
-	/// getTrack.
+	/// Random.Range with ints excludes the max, so rnd is 1..Count, as the 1-based getTrack takes
+	/// it. An empty MusicList throws in getTrack.
 	/// </summary>
 	public void PlayMusic()
 	{
-		int  rnd = UnityEngine.Random.Range(0,MusicList.Count);
+		int  rnd = UnityEngine.Random.Range(1,MusicList.Count+1);
 		AudioClip track = Instance.getTrack(rnd);
 		MusicPlayer.clip = track;
 		MusicPlayer.Play();

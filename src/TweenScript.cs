@@ -11,7 +11,7 @@ public class TweenScript : MonoBehaviour {
 	public iTween.EaseType TweenType;
 	// Use this for initialization
 	void Start () {
-		Hashtable table = iTween.Hash(Target,MoveTime,TweenType);
+		Hashtable table = iTween.Hash("position",Target,"time",MoveTime,"easetype",TweenType);
 		iTween.MoveTo(gameObject,table);
 	}
 	

@@ -39,16 +39,7 @@ public class BossTests : GameTest
 				case 6: Assert.True(Count<Bullet>(b => b.name.StartsWith("Lazer")) > 0); break;
 			}
 			int blue = StatsController.BlueCrystals;
-			for (int i = 0; i < 1500 && !GameController.end_level; i++)
-			{
-				var me = PlayerController.Instance.transform.position;
-				var target = GameObject.FindGameObjectsWithTag("ship").Concat(new[] { boss ? boss.gameObject : null }).Where(t => t != null)
-					.OrderBy(t => t.transform.position.x).FirstOrDefault();
-				if (target != null && Mathf.Abs(target.transform.position.y - me.y) > 2)
-					Do(target.transform.position.y > me.y ? "key W 0.1" : "key S 0.1");
-				if (Find("ReviveMenu").activeInHierarchy) Do("press GameController TryRevive");
-				Do("button Fire1", "wait 0.1");
-			}
+			FightBoss(boss);
 			Assert.False(boss.GetComponent<Boss>().CrashParts[0].activeSelf);
 			Assert.Equal(1, PlayerPrefs.GetInt("boss" + id));
 			Assert.Equal(4 * id, PlayerPrefs.GetInt("progress"));

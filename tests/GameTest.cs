@@ -45,6 +45,21 @@ public abstract class GameTest
 		}
 	}
 
+	/// <summary>Shoots the boss and its escorts, left-most first, until the stage ends; pays any revive.</summary>
+	protected void FightBoss(Boss boss)
+	{
+		for (int i = 0; i < 1500 && !GameController.end_level; i++)
+		{
+			var me = PlayerController.Instance.transform.position;
+			var target = GameObject.FindGameObjectsWithTag("ship").Concat(new[] { boss ? boss.gameObject : null }).Where(t => t != null)
+				.OrderBy(t => t.transform.position.x).FirstOrDefault();
+			if (target != null && Mathf.Abs(target.transform.position.y - me.y) > 2)
+				Do(target.transform.position.y > me.y ? "key W 0.1" : "key S 0.1");
+			if (Find("ReviveMenu").activeInHierarchy) Do("press GameController TryRevive");
+			Do("button Fire1", "wait 0.1");
+		}
+	}
+
 	/// <summary>Starts stage 1-1 from the map and clicks through its tutorial tips.</summary>
 	protected void FirstStage()
 	{
