@@ -121,6 +121,33 @@ static class Scenes
 		for (int i = 1; i <= 3; i++) storage.Add(AsteroidPrefab("Asteroid" + i + "M", i == 2, i == 3));
 		storage.Add(AsteroidPrefab("mine_asteroid1", false, false));
 		storage.Add(AsteroidPrefab("mine_asteroid2", false, false));
+		// the turrets, their rings and build buttons
+		string[] turretNames = { "EnergyTurrel", "FireTurrel", "IceTurrel" };
+		string[] buildNames = { "BuildEnergy", "BuildFire", "BuildIce" };
+		TurretType[] turretTypes = { TurretType.energy, TurretType.fire, TurretType.freeze };
+		var turretBullet = Prefab("TurrelBullet", "turrel", typeof(Bullet));
+		Box(turretBullet, 2, 2);
+		for (int t = 0; t < 3; t++)
+		{
+			var turret = Prefab(turretNames[t], null, typeof(Turrel));
+			var tu = turret.GetComponent<Turrel>();
+			tu.Type = turretTypes[t];
+			tu.TurrelBullet = turretBullet;
+			for (int l = 0; l < 5; l++) tu.UpgradeModels[l] = Prefab(turretNames[t] + "Model" + l);
+			storage.Add(turret);
+			var build = Prefab(buildNames[t], null, typeof(UpgradeButton));
+			build.GetComponent<UpgradeButton>().install_button = true;
+			build.GetComponent<UpgradeButton>().InstallType = turretTypes[t];
+			build.GetComponent<UpgradeButton>().Price.text = "300";
+			Box(build, 8, 8);
+			storage.Add(build);
+		}
+		foreach (var ring in new[] { "IceRing", "HellRing" })
+		{
+			var r = Prefab(ring, ring == "IceRing" ? "freeze" : "hell", typeof(IceZone));
+			storage.Add(r);
+		}
+
 		// the bosses and their weapons
 		var mine = Prefab("BossMine", "bomb", typeof(Missile));
 		mine.GetComponent<Missile>().TypeOfMissile = MissileType.mine;
@@ -290,6 +317,21 @@ static class Scenes
 			g.SpeakList = new List<GameObject> { Prefab("Speak1"), Prefab("Speak2") };
 			g.HexagonsList = hexagons;
 			g.TurrelArray = new List<TurrelPlace>();
+			var point = Prefab("UpgradePoint", null, typeof(UpgradePoint));
+			var priceTag = Prefab("PriceTag", null, typeof(UpgradeButton));
+			Box(priceTag, 8, 6);
+			for (int t = 1; t <= 4; t++)
+			{
+				var place = Obj("TurrelPlace" + t, gameScreen, t % 2 == 1 ? -30 : 10, t <= 2 ? 38 : -38, 0);
+				Box(place, 8, 8);
+				g.TurrelArray.Add(Add<TurrelPlace>(place, tp =>
+				{
+					tp.ID = t;
+					tp.TurrelRow = t <= 2 ? 0 : 1;
+					tp.UpgradePoint = point;
+					tp.PriceTag = priceTag;
+				}));
+			}
 			g.ComponentList = new List<GameObject>();
 			g.ColorsList = new List<Color>();
 			g.PlanetPlace = Obj("PlanetPlace", gameScreen);
@@ -319,6 +361,7 @@ static class Scenes
 			i.ReviveMenu = Panel("ReviveMenu", gameScreen);
 			i.BuildInterface = Panel("BuildInterface", gameScreen);
 			i.BuildButton = Panel("BuildButton", playUi, true);
+			Add<ButtonIndicator>(i.BuildButton, b => b.SpriteButton = Add<UISprite>(Obj("BuildSprite", i.BuildButton)));
 			i.InventoryScreen = Panel("InventoryScreen", gameScreen);
 			i.BossHP = Panel("BossHP", playUi);
 			i.BossHPBar = Add<UISprite>(Obj("BossHPBar", i.BossHP));

@@ -41,6 +41,7 @@ public abstract class GameTest
 			var target = GameObject.FindGameObjectsWithTag("ship").OrderBy(s => s.transform.position.x).FirstOrDefault();
 			if (target != null && Mathf.Abs(target.transform.position.y - me.y) > 2)
 				Do(target.transform.position.y > me.y ? "key W 0.1" : "key S 0.1");
+			if (Find("ReviveMenu").activeInHierarchy) Do("press GameController TryRevive");
 			Do("button Fire1", "wait 0.1");
 		}
 	}
