@@ -162,7 +162,10 @@ static class Scenes
 			storage.Add(BossPrefab(bossNames[id - 1], id));
 		var ships = new List<GameObject>();
 		foreach (var n in new[] { "Firefly", "FlappyFighter", "Nighthawk", "Ufo", "Miner" })
+		{
 			ships.Add(Prefab(n, null, typeof(Ship)));
+			ships.Add(Prefab(n + "Big"));
+		}
 		var weapons = new List<GameObject>();
 		var iface = new List<GameObject>();
 
@@ -191,7 +194,14 @@ static class Scenes
 		Wired<MusicStream>(stream, m => m.MusicSource = Add<AudioSource>(Obj("MusicSource", stream)));
 
 		var hintObj = Obj("HintController");
-		Wired<HintController>(hintObj);
+		Wired<HintController>(hintObj, h =>
+		{
+			h.CrystalsHintB = Add<HintPanel>(Panel("CrystalsHintB", hintObj), p => p.HintText = Label("NeedBlue", p.gameObject)).gameObject;
+			h.CrystalsHintR = Add<HintPanel>(Panel("CrystalsHintR", hintObj), p => p.HintText = Label("NeedRed", p.gameObject)).gameObject;
+			foreach (var n in new[] { "HeartHint", "AwesomeEmotion", "CoolEmotion", "GoodEmotion", "JackPotObject" })
+				typeof(HintController).GetField(n).SetValue(h, Panel(n, hintObj));
+			h.BuildHint = Label("BuildHint", hintObj);
+		});
 
 		// the hexagon matrix
 		var matrix = Obj("MatrixController", null, 0, 0, 40);
@@ -346,6 +356,9 @@ static class Scenes
 			g.GameOverSpeak = Prefab("GameOverSpeak");
 		});
 
+		ShopScreens(shopScreen);
+		Bar(barScreen);
+
 		// ---- the interface ----
 		Add<Interface>(ifaceObj, i =>
 		{
@@ -363,6 +376,12 @@ static class Scenes
 			i.BuildButton = Panel("BuildButton", playUi, true);
 			Add<ButtonIndicator>(i.BuildButton, b => b.SpriteButton = Add<UISprite>(Obj("BuildSprite", i.BuildButton)));
 			i.InventoryScreen = Panel("InventoryScreen", gameScreen);
+			Add<SlideContainer>(i.InventoryScreen, c => { c.Container = new List<GameObject>(); c.shift_speed = 1; });
+			Wired<Inventory>(i.InventoryScreen, inv =>
+			{
+				inv.IconPrefab = Prefab("ShakeItem", null, typeof(SpriteRenderer));
+				inv.LightedSprite = Prefab("ShakeLight");
+			});
 			i.BossHP = Panel("BossHP", playUi);
 			i.BossHPBar = Add<UISprite>(Obj("BossHPBar", i.BossHP));
 			i.AlienText = Panel("AlienText", gameScreen);
@@ -389,6 +408,84 @@ static class Scenes
 			for (int s = 0; s <= 14; s++) i.ShakeIcons.Add(new Sprite { name = "Shake" + s });
 		});
 		ifaceObj.GetComponent<Interface>().Ads = Host.Find("AdController").GetComponent<AdController>();
+	}
+
+	static SkillBar Bar5(string name, GameObject parent)
+	{
+		var g = Obj(name, parent);
+		var points = new GameObject[5];
+		for (int i = 0; i < 5; i++)
+		{
+			points[i] = Obj(name + "Point" + i, g);
+			var sp = Add<SkillPoint>(points[i]);
+			sp.filled_sprite = Obj("Filled", points[i]);
+			sp.empty_sprite = Obj("Empty", points[i]);
+			sp.image_bar = true;
+		}
+		return Add<SkillBar>(g, b => b.PointBar = points);
+	}
+
+	/// <summary>The shop: six upgrades, the ship cards, the free treasure, the crystal chests.</summary>
+	static void ShopScreens(GameObject screen)
+	{
+		var shop = Obj("Shop", screen);
+		var cards = Obj("CardsList", shop, 0, 10, 0);
+		var list = Add<SlideContainer>(cards, c => { c.Container = new List<GameObject>(); c.shift_speed = 1; });
+		for (int i = 1; i <= 5; i++)
+		{
+			var card = Obj("Card" + i, cards, (i - 3) * 30, 0, 0);
+			Add<ItemID>(card, id => id.ID = i);
+			list.Container.Add(card);
+		}
+		var slide = Obj("ShipSlide", shop, 0, 10, -5);
+		Box(slide, 170, 40, 1);
+		Add<SlideInput>(slide, si => { si.Receiver = cards; si.Method = "OnSlide"; si.SlideDirection = SlideInput.Direction.horizontal; });
+		Wired<Shop>(shop, sh =>
+		{
+			sh.CardsList = list;
+			sh.EnergyBar = Bar5("EnergyBar", shop);
+			sh.PowerBar = Bar5("PowerBar", shop);
+			sh.PlanetDefence = Bar5("PlanetDefenceBar", shop);
+			sh.EnergyTurret = Bar5("EnergyTurretBar", shop);
+			sh.FireTurret = Bar5("FireTurretBar", shop);
+			sh.IceTurret = Bar5("IceTurretBar", shop);
+			sh.Effect = Prefab("BlueEffect");
+		});
+		Wired<ShopController>(Obj("ShopController", screen));
+	}
+
+	/// <summary>The cocktail bar: twelve ingredients, the recipe list and the shake box.</summary>
+	static void Bar(GameObject screen)
+	{
+		var bar = Obj("BarController", screen);
+		var recipe = Prefab("Recipe", "recipe", typeof(SpriteRenderer), typeof(RecipeButton));
+		Box(recipe, 30, 12);
+		recipe.GetComponent<RecipeButton>().BuyButton.AddComponent<SpriteRenderer>();
+		Wired<BarController>(bar, b =>
+		{
+			b.RecipeMenu = Obj("RecipeMenu", bar);
+			b.ShopMenu = Obj("ShopMenu", bar);
+			b.ShopMenu.SetActive(false);
+			b.ButtonList = new List<GameObject>();
+			b.IngridientList = b.ButtonList;
+			for (int i = 1; i <= 12; i++)
+			{
+				var type = (BarController.IngridientType)i;
+				var ing = Obj(type.ToString(), b.RecipeMenu, 20 + (i - 1) % 4 * 15, 30 - (i - 1) / 4 * 15, 0);
+				Add<UIButton>(ing);
+				Add<UISprite>(Obj("Icon", ing));
+				Add<Ingridient>(ing, g => { g.IngridientType = type; g.type = type.ToString(); g.icon_type = type.ToString(); g.CountLabel = Label("Count", ing); });
+				b.ButtonList.Add(ing);
+			}
+			b.Recipe = recipe;
+			b.LightIcon = Prefab("LightIcon");
+			foreach (var n in new[] { "MixEffect1", "MixEffect2", "MixEffect3", "MixEffect4" })
+				typeof(BarController).GetField(n).SetValue(b, Prefab(n, null, typeof(ParticleSystem)));
+			b.ShakeIcon = Obj("ShakeIcon", bar, 40, -30, 0);
+			Add<SpriteRenderer>(b.ShakeIcon);
+			b.Scroll = Add<UIScrollBar>(Obj("Scroll", bar));
+			b.PriceButtons = new Sprite[4];
+		});
 	}
 
 	static GameObject BossPrefab(string name, int id)

@@ -40,4 +40,17 @@ public class SlipTests : GameTest
 		Assert.True(GameController.end_level);
 		Assert.False(boss.GetComponent<Boss4Behaviour>().IsInvoking("SpawnShip"));
 	}
+
+	[Fact]
+	public void RecipeShortfallIsShownInTheCrystalsItIsPaidIn()
+	{
+		string save = System.IO.Path.GetTempFileName();
+		System.IO.File.WriteAllText(save, "BlueCrystals\ti\t3000\n");
+		StartGame("--prefs", save);
+		Do("hide LevelsScreen", "show BarScreen", "press BarController Load", "click Recipe(Clone)", "press Recipe(Clone) Buy");
+		Assert.Equal(3000, StatsController.BlueCrystals);
+		Assert.True(Find("CrystalsHintB").activeSelf);
+		Assert.False(Find("CrystalsHintR").activeSelf);
+		Assert.Equal("2000", Find("NeedBlue").GetComponent<UILabel>().text);
+	}
 }
