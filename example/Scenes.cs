@@ -358,6 +358,7 @@ static class Scenes
 
 		ShopScreens(shopScreen);
 		Bar(barScreen);
+		Settings(levels, gc, sound);
 
 		// ---- the interface ----
 		Add<Interface>(ifaceObj, i =>
@@ -400,6 +401,10 @@ static class Scenes
 			var rain = Prefab("RainCrystal", null, typeof(RewardBox));
 			Box(rain, 6, 6);
 			i.RainCrystal = rain;
+			var counter = Prefab("RainCounter", null, typeof(GUIText), typeof(TextCounter));
+			counter.GetComponent<TextCounter>().text = counter.GetComponent<GUIText>();
+			counter.GetComponent<TextCounter>().speed = 0.05f;
+			i.RainCounter = counter;
 			var sell = Prefab("SellTag", null, typeof(UpgradeButton));
 			sell.GetComponent<UpgradeButton>().sell_button = true;
 			Box(sell, 8, 6);
@@ -408,6 +413,75 @@ static class Scenes
 			for (int s = 0; s <= 14; s++) i.ShakeIcons.Add(new Sprite { name = "Shake" + s });
 		});
 		ifaceObj.GetComponent<Interface>().Ads = Host.Find("AdController").GetComponent<AdController>();
+	}
+
+	/// <summary>The map's other screens: options, language, leaderboard, more games, about, credits, and the small effects.</summary>
+	static void Settings(GameObject levels, GameObject gc, GameObject sound)
+	{
+		var options = Panel("OptionsScreen", null);
+		Add<OptionsScreen>(options, o =>
+		{
+			o.ButtonManual = Obj("ButtonManual", options);
+			o.ButtonAutofire = Obj("ButtonAutofire", options);
+			foreach (var b in new[] { o.ButtonManual, o.ButtonAutofire })
+				Add<OptionButton>(b, ob => ob.Background = Add<UISprite>(Obj("Background", b)));
+		});
+		var volume = Obj("VolumeBar", options);
+		Add<UIScrollBar>(volume);
+		Add<ScrollTrigger>(volume, t => t.Type = ScrollTrigger.TriggerType.VolumeControl);
+
+		var language = Panel("LanguageScreen", null);
+		var select = Wired<LanguageSelect>(language);
+		select.ButtonEnglish.transform.localPosition = new Vector3(-30, 10, 0);
+		select.ButtonRussian.transform.localPosition = new Vector3(-30, -10, 0);
+		Add<TranslateThis>(Label("PlayLabel", levels).gameObject, t => t.TextValue = Translation.TextType.NewGame);
+		Add<TranslateThis>(Label("LanguageLabel", language).gameObject, t => t.TextValue = Translation.TextType.BuildMode);
+
+		var leaders = Panel("LeaderScreen", null);
+		var tab = Prefab("LeaderTab", null, typeof(PlayerInfo));
+		foreach (var f in new[] { "NameText", "RankText", "ScoresText" })
+			typeof(PlayerInfo).GetField(f).SetValue(tab.GetComponent<PlayerInfo>(), Add<UnityEngine.UI.Text>(Obj(f, tab)));
+		var root = Obj("LeaderRoot", leaders);
+		var leaderList = Obj("LeaderList", leaders);
+		Add<LeaderList>(leaderList, l =>
+		{
+			l.RootObject = root.transform;
+			l.Container = new List<GameObject>();
+			l.TabPrefab = tab;
+			l.shift_speed = 1;
+			l.PlayerNames = new List<string> { "Zorg", "Ktulu", "Nova", "Rigel", "Vega", "Orion", "Lyra", "Draco", "Hydra", "Mira" };
+		});
+		var leaderSlide = Obj("LeaderSlide", leaders, 0, 0, -5);
+		Box(leaderSlide, 100, 100, 1);
+		Add<SlideInput>(leaderSlide, si => { si.Receiver = leaderList; si.Method = "OnSlide"; si.SlideDirection = SlideInput.Direction.vertical; });
+
+		var promo = Panel("PromoScreen", null);
+		Add<CrossPromotion>(promo, c =>
+		{
+			var icon = Obj("PromoIcon", promo);
+			Add<UnityEngine.UI.Image>(icon);
+			c.PromoIcon = Add<GameButton>(icon);
+			c.Content = Obj("PromoContent", promo);
+		});
+		var aboutGame = Obj("AboutGame", levels);
+		Add<AboutGame>(aboutGame);
+		var credits = Panel("Credits", null);
+		Add<FilmLogo>(credits, f =>
+		{
+			f.Levels = new List<GameObject>();
+			for (int i = 1; i <= 5; i++) { var line = Obj("CreditLine" + i, credits); line.SetActive(false); f.Levels.Add(line); }
+		});
+		var fps = Obj("FPS", null);
+		Add<FPS>(fps, f => f.FPSText = Add<GUIText>(Obj("FPSText", fps)));
+
+		// the small moving and hover effects of the map
+		Add<Rotation>(Obj("Sun", levels, 70, -40, 20), r => { r.RotationAngle = new Vector3(0, 0, 1); r.RotationSpeed = 1; });
+		Add<DrunkEffect>(Obj("DrunkSign", levels, 0, 45, 0));
+		Add<HelloMan>(Panel("HelloMan", null));
+		Add<TweenTo>(Panel("Popup", null));
+		var about = Obj("AboutButton", levels, 80, -45, -5);
+		Box(about, 8, 8);
+		Add<SpriteButton>(about, b => { b.Scale = new Vector3(1.2f, 1.2f, 1.2f); b.TimeToScale = 0.3f; b.Target = aboutGame; b.Message = "About"; });
 	}
 
 	static SkillBar Bar5(string name, GameObject parent)

@@ -13,6 +13,8 @@ static class View
 		{
 			var l = g.GetComponent<UILabel>();
 			if (l != null && l.enabled && l.text != "") o.WriteLine("  " + g.name + ": " + l.text.Replace("\n", " / "));
+			var u = g.GetComponent<UnityEngine.UI.Text>();
+			if (u != null && u.text != "") o.WriteLine("  " + g.name + ": " + u.text);
 			var t = g.GetComponent<GUIText>();
 			if (t != null && t.enabled && t.text != "") o.WriteLine("  " + g.name + ": " + t.text.Replace("\n", " / "));
 		}

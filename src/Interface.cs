@@ -55,6 +55,7 @@ public class Interface : MonoBehaviour {
 	public int[] RewardKinds = new int[] { 1, 1, 0 };
 	public int[] RewardAmounts = new int[] { 500, 1000, 5 };
 	public GameObject RainCrystal;
+	public GameObject RainCounter;
 	public List<Sprite> ShakeIcons;
 	// skills: the heal's values; the others are in StatsController
 	public int HealCost = 300;
@@ -273,13 +274,21 @@ public class Interface : MonoBehaviour {
 		return reward_index;
 	}
 
-	/// <summary>Credits the crystals at once; the pieces fall for show and are picked by a click.</summary>
+	/// <summary>
+	/// Credits the crystals at once; a counter counts them up, and the pieces fall for show and are
+	/// picked by a click.
+	/// </summary>
 	public void ShowCrystalRain(int kind, int amount, int pieces){
 		if(kind == 0){
 			StatsController.addRedCrystals(amount);
 		}else{
 			StatsController.addBlueCrystals(amount);
 		}
+		GameObject counter = (GameObject)Instantiate(RainCounter, RainCounter.transform.position, Quaternion.identity);
+		TextCounter count = counter.GetComponent<TextCounter>();
+		count.SetReward(kind, amount);
+		count.SetSpeed(Mathf.Max(1, amount / 20));
+		count.FinishFunction = (type) => Destroy(counter);
 		CleanRainReward();
 		for(int i = 0; i < pieces; i++){
 			Vector3 pos = new Vector3(UnityEngine.Random.Range(-60f, 60f), UnityEngine.Random.Range(-30f, 40f), -20f);

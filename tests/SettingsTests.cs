@@ -1,0 +1,256 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+public class SettingsTests : GameTest
+{
+	/// <summary>Runs frames until the condition holds, giving the web requests real time to answer.</summary>
+	void WaitFor(Func<bool> condition)
+	{
+		for (int i = 0; i < 100 && !condition(); i++) { Thread.Sleep(20); Do("wait 0.1"); }
+		Assert.True(condition());
+	}
+
+	static string Label(string name) { return Host.Find(name).GetComponent<UILabel>().text; }
+
+	[Fact]
+	public void J24_OptionsSwitchFireSoundMusicVolumeLaserAndQuality()
+	{
+		StartGame();
+		Do("show OptionsScreen", "press OptionsScreen EnableAuto");
+		Assert.True(StatsController.isAutoControl());
+		Assert.Equal(1, PlayerPrefs.GetInt("autocontrol"));
+		Assert.Equal("select_button", Find("ButtonAutofire").GetComponent<OptionButton>().Background.spriteName);
+		Do("press OptionsScreen EnableManual");
+		Assert.False(StatsController.isAutoControl());
+		Do("press GameController MuteSound true");
+		Assert.True(SoundController.Instance.isMute());
+		int sounds = Host.Live().Count;
+		Do("press SoundController ExplosionSound");
+		Assert.Equal(sounds, Host.Live().Count);
+		Do("press GameController MuteSound false", "press SoundController MuteLaser true");
+		Do("press SoundController LaserSound");
+		Assert.Equal(sounds, Host.Live().Count);
+		Do("click Level1-1", "wait 1", "press SoundController MuteMusic true");
+		var music = SoundController.Instance.MusicPlayer;
+		Assert.False(music.isPlaying);
+		Assert.Equal(0, music.volume);
+		Do("press SoundController MuteMusic false");
+		Assert.True(music.isPlaying);
+		// dragging the volume bar
+		Find("VolumeBar").GetComponent<UIScrollBar>().scrollValue = 0.3f;
+		Assert.Equal(0.3f, music.volume);
+		Do("press GameController ChangeQuality false");
+		Assert.False(GameController.HexagonEnabled);
+		Assert.False(Find("MatrixController").activeSelf);
+		NoErrors();
+	}
+
+	[Fact]
+	public void J25_MusicAndTheWebRadio()
+	{
+		using (var web = new TestWeb())
+		{
+			web.Add("/Music/playlist.txt", "Space Walk.mp3;Moon Dust.mp3");
+			web.Add("/Music/Space Walk.mp3", "ID3");
+			web.Add("/Music/Moon Dust.mp3", "ID3");
+			StartGame("--web", web.Address);
+			Do("click Level1-1", "wait 1");
+			Assert.True(SoundController.Instance.MusicPlayer.isPlaying);
+			Do("press GameController EnableStream true");
+			Assert.True(GameController.allowStream);
+			Thread.Sleep(200);
+			Do("wait 0.5", "press MusicStream Stream");
+			var label = MusicStream.Instance.TrackLabel;
+			WaitFor(() => label.text.EndsWith(".mp3"));
+			Assert.Contains(label.text, new[] { "Space Walk.mp3", "Moon Dust.mp3" });
+			Assert.True(MusicStream.Instance.MusicSource.isPlaying);
+			Assert.Contains("/Music/playlist.txt", web.Asked);
+		}
+	}
+
+	[Fact]
+	public void J26_LanguageRetranslatesLabelsAndTheBar()
+	{
+		StartGame();
+		Assert.Equal("New Game", Label("PlayLabel"));
+		Do("show LanguageScreen", "press LanguageScreen Russian");
+		Assert.Equal(Translation.Language.Russian, Translation.UserLanguage);
+		Assert.Equal(Translation.getTranslate(Translation.TextType.NewGame, Translation.Language.Russian), Label("PlayLabel"));
+		Assert.NotEqual("New Game", Label("PlayLabel"));
+		Assert.NotEqual("Blood Moon", BarController.getRecipeName(BarController.RecipeType.BloodMoon));
+		Do("press LanguageScreen English");
+		Assert.Equal("New Game", Label("PlayLabel"));
+		Assert.Equal("Blood Moon", BarController.getRecipeName(BarController.RecipeType.BloodMoon));
+	}
+
+	[Fact]
+	public void J27_LeaderboardPutsTheBestScoreInItsPlaceAndScrolls()
+	{
+		string save = Path.GetTempFileName();
+		File.WriteAllText(save, "BestScore\ti\t30000\n");
+		StartGame("--prefs", save);
+		Do("show LeaderScreen", "wait 0.1");
+		var tabs = Find("LeaderList").GetComponent<LeaderList>().Container.Select(t => t.GetComponent<PlayerInfo>()).ToList();
+		int me = tabs.FindIndex(t => t.NameText.text == "- You -");
+		Assert.Equal("30000", tabs[me].ScoresText.text);
+		Assert.True(int.Parse(tabs[me - 1].ScoresText.text) > 30000);
+		Assert.True(int.Parse(tabs[me + 1].ScoresText.text) < 30000);
+		Assert.Equal((me + 1).ToString(), tabs[me].RankText.text);
+		float y = tabs[0].transform.localPosition.y;
+		Do("drag 640 300 640 420");
+		Assert.True(tabs[0].transform.localPosition.y > y);
+	}
+
+	[Fact]
+	public void J28_UnlocksAreReportedToSocial()
+	{
+		StartGame();
+		Do("hide LevelsScreen", "show ShopScreen", "drag 700 400 500 400", "press Shop Buy");
+		Assert.Single(Social.Reported);
+		Assert.StartsWith("ACHIEVEMENT_ID_", Social.Reported[0]);
+	}
+
+	[Fact]
+	public void J29_CrossPromotionLoadsFromTheWebAndOpensItsLink()
+	{
+		using (var web = new TestWeb())
+		{
+			web.Add("/Server/gamelist.json", "{\"gametitles\":[\"Rocket Cat\"],\"links\":[\"market://rocket-cat\"],\"iconlinks\":[\"http://icons.example/cat.png\"]}");
+			var png = new byte[32];
+			new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R', 0, 0, 0, 64, 0, 0, 0, 32 }.CopyTo(png, 0);
+			web.Files["/cat.png"] = png;
+			StartGame("--web", web.Address);
+			Do("show PromoScreen");
+			WaitFor(() => Find("PromoContent").activeInHierarchy);
+			var sprite = Find("PromoIcon").GetComponent<UnityEngine.UI.Image>().sprite;
+			Assert.Equal(64, sprite.texture.width);
+			Assert.Equal(32, sprite.texture.height);
+			Do("press PromoIcon OpenUrl");
+			Assert.Equal("market://rocket-cat", Host.OpenedUrls.Single());
+			NoErrors();
+		}
+	}
+
+	[Fact]
+	public void J30_AboutOpensTheBlog()
+	{
+		StartGame();
+		Do("click AboutButton");
+		Assert.Single(Host.OpenedUrls);
+	}
+
+	[Fact]
+	public void J31_HintsForHeartCrystalsBuildAndTheCat()
+	{
+		string save = Path.GetTempFileName();
+		File.WriteAllText(save, "progress\ti\t1\n");
+		StartGame("--prefs", save);
+		Do("click Level1-2", "wait 3");
+		Assert.False(Find("HeartHint").activeSelf);
+		StatsController.AttackEarth(50);
+		Assert.True(Find("HeartHint").activeSelf);
+		Do("button Button5");
+		Assert.Equal("Build Mode", Label("BuildHint"));
+		Do("button Button5");
+		Assert.False(Find("BuildHint").activeSelf);
+		Do("press HintController ShowWiz", "press HintController ShowJackPot true");
+		Assert.True(new[] { "AwesomeEmotion", "CoolEmotion", "GoodEmotion" }.Any(n => Find(n).activeSelf));
+		Assert.True(Find("JackPotObject").activeSelf);
+		StatsController.AttackEarth(1000);
+		Do("wait 4", "press GameController SkipRevive");
+		Assert.Equal(Translation.getTranslate(Translation.TextType.CatTipPlayAgain), Label("CatText"));
+		NoErrors();
+	}
+
+	[Fact]
+	public void J32_HexagonMatrixPerPlanetWithWavesOnExplosions()
+	{
+		string save = Path.GetTempFileName();
+		File.WriteAllText(save, "progress\ti\t4\n");
+		StartGame("--prefs", save);
+		Do("click Level2-1", "wait 1");
+		var cells = Generator.Instance.Hexagons;
+		Assert.Equal(Generator.Instance.Rows * Generator.Instance.Columns, cells.Count);
+		Assert.All(cells, c => Assert.Equal(2, c.GetComponent<Hexagon>().ID));
+		Assert.Equal(2, Generator.Instance.getParticleId());
+		Do("wait 3");
+		Assert.True(Oscilator.Instance.WaveCount > 0);
+		Do("wait 0.5");
+		Assert.Contains(cells, c => c.transform.localPosition.z != 0);
+		Do("press Interface ToLevels", "press GameController ChangeQuality false", "click Level1-1", "wait 4");
+		Assert.False(Find("MatrixController").activeSelf);
+		NoErrors();
+	}
+
+	[Fact]
+	public void J33_ScreenViewsAndEventsReachAnalytics()
+	{
+		StartGame();
+		Do("click Level1-1", "wait 1", "hide GameScreen", "show ShopScreen");
+		StatsController.AttackEarth(1000);
+		Do("wait 4", "press GameController SkipRevive", "quit");
+		var hits = GoogleUniversalAnalytics.Hits;
+		Assert.Contains("screenview 1280x720 StartScreen", hits);
+		Assert.Contains("screenview PlayLevel:1, sublevel:1", hits);
+		Assert.Contains("screenview StoreScreen", hits);
+		Assert.Contains(hits, h => h.StartsWith("event LevelLoose"));
+		Assert.Contains(hits, h => h.StartsWith("event Skills"));
+	}
+
+	[Fact]
+	public void J34_CreditsFpsAndTheSmallEffects()
+	{
+		StartGame();
+		Do("show Credits", "wait 7.1");
+		Assert.True(Find("CreditLine1").activeSelf && !Find("CreditLine2").activeSelf);
+		Do("wait 5");
+		Assert.True(Find("CreditLine5").activeSelf);
+		Assert.StartsWith("fps", Find("FPSText").GetComponent<GUIText>().text);
+		var sun = Find("Sun").transform.rotation;
+		var sign = Find("DrunkSign").transform.rotation;
+		Do("wait 0.5");
+		Assert.NotEqual(sun.eulerAngles.z, Find("Sun").transform.rotation.eulerAngles.z);
+		Assert.NotEqual(sign.eulerAngles.z, Find("DrunkSign").transform.rotation.eulerAngles.z);
+		// hover effects
+		var about = Find("AboutButton").transform;
+		Input.HostMouseMove(new Vector3(1240, 40, 0));
+		Do("wait 0.5");
+		Assert.True(about.localScale.x > 1.1f);
+		var level = Find("Level1-1").transform;
+		Input.HostMouseMove(Camera.main.WorldToScreenPoint(level.position));
+		Do("wait 0.5");
+		Assert.True(level.localScale.x > 1.05f);
+		Assert.Equal(1, about.localScale.x, 3);
+		Do("show Popup");
+		Assert.True(Find("Popup").transform.localScale.x < 0.5f);
+		Do("wait 1.1");
+		Assert.Equal(1, Find("Popup").transform.localScale.x, 3);
+		Do("show HelloMan", "wait 1.1");
+		Assert.Equal(-31, Find("HelloMan").transform.position.y, 1);
+		Do("wait 3");
+		Assert.False(Find("HelloMan").activeSelf);
+		// the crystal rain counts its crystals up, and damage numbers float up
+		Do("hide LevelsScreen", "show ShopScreen", "press ShopController EarnReward", "wait 0.5");
+		Assert.StartsWith("+", Find("RainCounter(Clone)").GetComponent<GUIText>().text);
+		NoErrors();
+	}
+
+	[Fact]
+	public void J35_ExplosionTestScene()
+	{
+		Start("--scene", "2");
+		Do("wait 0.1", "tap 640 400");
+		Assert.NotNull(Find("Explosion(Clone)"));
+		var trash = Find("Trash0").transform.position;
+		Do("wait 0.5");
+		Assert.NotEqual(trash, Find("Trash0").transform.position);
+		var box = Camera.main.WorldToScreenPoint(Find("MagicBox").transform.position);
+		Do("tap " + box.x + " " + box.y);
+		Assert.NotNull(Find("RedCrystal(Clone)"));
+		NoErrors();
+	}
+}
