@@ -58,7 +58,7 @@ static class Build
 		var g = new GameObject(name);
 		if (tag != null) g.tag = tag;
 		foreach (var t in components) g.AddComponent(t);
-		foreach (var c in g.GetComponents()) Wire(c);
+		foreach (var c in g.GetComponentsInChildren<Component>()) Wire(c);
 		Host.Prefab(g);
 		prefabs[name] = g;
 		return g;
@@ -67,15 +67,13 @@ static class Build
 	public static GameObject Get(string name) { return prefabs[name]; }
 	public static void Clear() { prefabs.Clear(); Panels.Clear(); }
 
-	static IEnumerable<Component> GetComponents(this GameObject g) { return g.GetComponentsInChildren<Component>(); }
-
 	/// <summary>Fills the empty GameObject and component fields of a script with blank children named after the field.</summary>
 	public static void Wire(Component c)
 	{
 		if (c.GetType().Assembly != typeof(GameController).Assembly) return;
 		foreach (var f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 		{
-			if (f.GetValue(c) != null && !(f.GetValue(c) is UnityEngine.Object && !(UnityEngine.Object)f.GetValue(c))) continue;
+			if (f.GetValue(c) != null) continue;
 			if (f.FieldType == typeof(GameObject)) f.SetValue(c, Obj(f.Name, c.gameObject));
 			else if (typeof(Component).IsAssignableFrom(f.FieldType) && f.FieldType != typeof(Transform) && !f.FieldType.IsAbstract)
 				f.SetValue(c, Obj(f.Name, c.gameObject).AddComponent(f.FieldType));

@@ -6,13 +6,6 @@ using Xunit;
 
 public class BetweenStagesTests : GameTest
 {
-	void StartWith(string save, params string[] args)
-	{
-		string file = Path.GetTempFileName();
-		File.WriteAllText(file, save.Replace(" ", "\t").Replace(";", "\n"));
-		StartGame(new[] { "--prefs", file }.Concat(args).ToArray());
-	}
-
 	static string Label(string name) { return Host.Find(name).GetComponent<UILabel>().text; }
 
 	[Fact]

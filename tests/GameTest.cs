@@ -24,6 +24,20 @@ public abstract class GameTest
 		Assert.Equal(1, Host.LoadedScene);
 	}
 
+	/// <summary>A save file with the keys given as "key i value;key s text".</summary>
+	protected static string Save(string keys)
+	{
+		string file = Path.GetTempFileName();
+		File.WriteAllText(file, keys.Replace(" ", "\t").Replace(";", "\n"));
+		return file;
+	}
+
+	/// <summary>Starts the game on a save with these keys.</summary>
+	protected void StartWith(string keys, params string[] args)
+	{
+		StartGame(new[] { "--prefs", Save(keys) }.Concat(args).ToArray());
+	}
+
 	/// <summary>Runs the commands and returns what they printed.</summary>
 	protected string Do(params string[] lines)
 	{

@@ -6,13 +6,6 @@ using Xunit;
 /// <summary>The rules the jobs rest on, checked through the running game.</summary>
 public class RuleTests : GameTest
 {
-	void StartWith(string save)
-	{
-		string file = Path.GetTempFileName();
-		File.WriteAllText(file, save.Replace(" ", "\t").Replace(";", "\n"));
-		StartGame("--prefs", file);
-	}
-
 	[Fact]
 	public void RankFollowsTheShareOfKillsAndOnBossStagesTheTime()
 	{

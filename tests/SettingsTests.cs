@@ -90,9 +90,7 @@ public class SettingsTests : GameTest
 	[Fact]
 	public void J27_LeaderboardPutsTheBestScoreInItsPlaceAndScrolls()
 	{
-		string save = Path.GetTempFileName();
-		File.WriteAllText(save, "BestScore\ti\t30000\n");
-		StartGame("--prefs", save);
+		StartWith("BestScore i 30000");
 		Do("show LeaderScreen", "wait 0.1");
 		var tabs = Find("LeaderList").GetComponent<LeaderList>().Container.Select(t => t.GetComponent<PlayerInfo>()).ToList();
 		int me = tabs.FindIndex(t => t.NameText.text == "- You -");
@@ -146,9 +144,7 @@ public class SettingsTests : GameTest
 	[Fact]
 	public void J31_HintsForHeartCrystalsBuildAndTheCat()
 	{
-		string save = Path.GetTempFileName();
-		File.WriteAllText(save, "progress\ti\t1\n");
-		StartGame("--prefs", save);
+		StartWith("progress i 1");
 		Do("click Level1-2", "wait 3");
 		Assert.False(Find("HeartHint").activeSelf);
 		StatsController.AttackEarth(50);
@@ -169,9 +165,7 @@ public class SettingsTests : GameTest
 	[Fact]
 	public void J32_HexagonMatrixPerPlanetWithWavesOnExplosions()
 	{
-		string save = Path.GetTempFileName();
-		File.WriteAllText(save, "progress\ti\t4\n");
-		StartGame("--prefs", save);
+		StartWith("progress i 4");
 		Do("click Level2-1", "wait 1");
 		var cells = Generator.Instance.Hexagons;
 		Assert.Equal(Generator.Instance.Rows * Generator.Instance.Columns, cells.Count);

@@ -19,9 +19,7 @@ public class SkillTests : GameTest
 	[Fact]
 	public void J14_SkillsCostEnergyAndWaitForTheirDelay()
 	{
-		string save = System.IO.Path.GetTempFileName();
-		System.IO.File.WriteAllText(save, "progress\ti\t4\n");
-		StartGame("--prefs", save);
+		StartWith("progress i 4");
 		Do("click SurvivalButton", "wait 4");
 		FightUntilEnergy(StatsController.MissileCost);
 		int energy = StatsController.Energy;

@@ -44,9 +44,7 @@ public class SlipTests : GameTest
 	[Fact]
 	public void RecipeShortfallIsShownInTheCrystalsItIsPaidIn()
 	{
-		string save = System.IO.Path.GetTempFileName();
-		System.IO.File.WriteAllText(save, "BlueCrystals\ti\t3000\n");
-		StartGame("--prefs", save);
+		StartWith("BlueCrystals i 3000");
 		Do("hide LevelsScreen", "show BarScreen", "press BarController Load", "click Recipe(Clone)", "press Recipe(Clone) Buy");
 		Assert.Equal(3000, StatsController.BlueCrystals);
 		Assert.True(Find("CrystalsHintB").activeSelf);

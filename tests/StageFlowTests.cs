@@ -5,13 +5,6 @@ using Xunit;
 
 public class StageFlowTests : GameTest
 {
-	protected string Save(string lines)
-	{
-		string file = Path.GetTempFileName();
-		File.WriteAllText(file, lines.Replace(" ", "\t").Replace(";", "\n"));
-		return file;
-	}
-
 	/// <summary>Lets the enemies through until the planet falls and the revive menu shows.</summary>
 	void LoseFirstStage()
 	{

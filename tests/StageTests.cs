@@ -7,9 +7,7 @@ public class StageTests : GameTest
 	[Fact]
 	public void J2_LevelMapIsDrawnFromTheSave()
 	{
-		string save = Path.GetTempFileName();
-		File.WriteAllText(save, "progress\ti\t5\nBlueCrystals\ti\t700\n");
-		StartGame("--prefs", save);
+		StartWith("progress i 5;BlueCrystals i 700");
 		Assert.Equal(700, StatsController.BlueCrystals);
 		Assert.Equal(1, Find("Level2-1").GetComponent<LevelButton>().status);
 		Assert.Equal(2, Find("Level2-2").GetComponent<LevelButton>().status);

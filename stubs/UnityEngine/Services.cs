@@ -181,7 +181,7 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		[NonSerialized] bool on = true;
+		bool on = true;
 		public bool enabled { get { return on; } set { on = value; } }
 		public bool isTrigger = true;
 		internal virtual Vector3 LocalCenter { get { return Vector3.zero; } }
