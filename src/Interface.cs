@@ -93,7 +93,11 @@ public class Interface : MonoBehaviour {
 
 	/// <summary>The survival button: endless waves on the newest planet opened.</summary>
 	public void StartSurvival(){
-		StartLevel(Mathf.RoundToInt(Mathf.Clamp(StatsController.progress/4 + 1, 1, 6)), 1, true);
+		int planet = StatsController.progress/4 + 1;
+		if(planet > 6){
+			planet = 6;
+		}
+		StartLevel(planet, 1, true);
 	}
 
 	public void ToLevels(){

@@ -356,7 +356,6 @@ namespace UnityEngine
 			string text = e.GetType().Name + " in " + where + ": " + e.Message;
 			Errors.Add(text + "\n" + e.StackTrace);
 			Out.WriteLine(text);
-			if (Environment.GetEnvironmentVariable("HOST_TRACE") != null) Out.WriteLine(e.StackTrace);
 		}
 
 		static void ForEachLive(string method)
