@@ -426,7 +426,8 @@ static class Scenes
 			foreach (var b in new[] { o.ButtonManual, o.ButtonAutofire })
 				Add<OptionButton>(b, ob => ob.Background = Add<UISprite>(Obj("Background", b)));
 		});
-		var volume = Obj("VolumeBar", options);
+		var volume = Obj("VolumeBar", options, 0, -20, -5);
+		Box(volume, 60, 6);
 		Add<UIScrollBar>(volume);
 		Add<ScrollTrigger>(volume, t => t.Type = ScrollTrigger.TriggerType.VolumeControl);
 

@@ -1,4 +1,5 @@
-// Stand-in for the NGUI plug-in: the widgets hold what the game sets; nothing is drawn.
+// Stand-in for the NGUI plug-in: the widgets hold what the game sets; nothing is drawn. A scroll bar
+// with a box follows a drag along it.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -32,6 +33,17 @@ public class UIScrollBar : MonoBehaviour
 	{
 		get { return value; }
 		set { this.value = Mathf.Clamp01(value); if (onChange != null) onChange(this); }
+	}
+
+	/// <summary>Dragging along the bar's box sets the value: left (or top) 0, right (or bottom) 1.</summary>
+	void OnMouseDrag()
+	{
+		var box = GetComponent<Collider>();
+		if (box == null || Camera.main == null) return;
+		var b = box.bounds;
+		var p = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+		bool across = b.max.x - b.min.x >= b.max.y - b.min.y;
+		scrollValue = across ? (p.x - b.min.x) / (b.max.x - b.min.x) : (b.max.y - p.y) / (b.max.y - b.min.y);
 	}
 }
 

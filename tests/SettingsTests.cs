@@ -40,9 +40,12 @@ public class SettingsTests : GameTest
 		Assert.Equal(0, music.volume);
 		Do("press SoundController MuteMusic false");
 		Assert.True(music.isPlaying);
-		// dragging the volume bar
-		Find("VolumeBar").GetComponent<UIScrollBar>().scrollValue = 0.3f;
-		Assert.Equal(0.3f, music.volume);
+		// dragging the volume bar from its left end to 30 % of its width
+		var bar = Find("VolumeBar").GetComponent<Collider>().bounds;
+		var from = Camera.main.WorldToScreenPoint(new Vector3(bar.min.x + 0.1f, bar.center.y, 0));
+		var to = Camera.main.WorldToScreenPoint(new Vector3(bar.min.x + 18, bar.center.y, 0));
+		Do("hide GameScreen", "drag " + from.x + " " + from.y + " " + to.x + " " + to.y);
+		Assert.Equal(0.3f, music.volume, 2);
 		Do("press GameController ChangeQuality false");
 		Assert.False(GameController.HexagonEnabled);
 		Assert.False(Find("MatrixController").activeSelf);

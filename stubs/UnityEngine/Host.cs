@@ -36,7 +36,7 @@ namespace UnityEngine
 		static HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
 		static int building;
 		static float fixedTime;
-		static Collider hovered;
+		static Collider hovered, pressed;
 		static AsyncOperation loading;
 		static int loadingScene, loadingFrames;
 
@@ -51,7 +51,7 @@ namespace UnityEngine
 			foreach (var g in objects.ToArray()) MarkDestroyed(g);
 			objects.Clear(); behaviours.Clear(); invokes.Clear(); coroutines.Clear(); destroys.Clear();
 			touching.Clear(); scenes.Clear(); Errors.Clear(); OpenedUrls.Clear();
-			building = 0; fixedTime = 0; hovered = null; loading = null; LoadedScene = -1;
+			building = 0; fixedTime = 0; hovered = pressed = null; loading = null; LoadedScene = -1;
 			Mobile = false; Language = SystemLanguage.English; WebBase = null;
 			Time.Reset(); Input.Reset(); PlayerPrefs.Reset(); Social.Reported.Clear();
 			if (Resetting != null) Resetting();
@@ -537,6 +537,8 @@ namespace UnityEngine
 				if (top) Send(top.gameObject, "OnMouseEnter", null, false);
 				hovered = top;
 			}
+			if (Input.GetMouseButtonDown(0)) pressed = top;
+			if (Input.GetMouseButton(0) && pressed) Send(pressed.gameObject, "OnMouseDrag", null, false);
 			if (!top) return;
 			Send(top.gameObject, "OnMouseOver", null, false);
 			if (Input.GetMouseButtonDown(0) && top) Send(top.gameObject, "OnMouseDown", null, false);
