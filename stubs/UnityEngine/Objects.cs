@@ -36,7 +36,6 @@ namespace UnityEngine
 		{
 			return Host.Instantiate(original, position, rotation, true);
 		}
-		public static Object Instantiate(Object original) { return Host.Instantiate(original, Vector3.zero, Quaternion.identity, false); }
 		public static Object[] FindObjectsOfType(Type type)
 		{
 			return Host.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components)
@@ -130,7 +129,6 @@ namespace UnityEngine
 		{
 			return Host.Live().FindAll(g => g.tag == tag && g.activeInHierarchy).ToArray();
 		}
-		public static GameObject Find(string name) { return Host.Live().Find(g => g.name == name && g.activeInHierarchy); }
 	}
 
 	public class Component : Object
@@ -160,7 +158,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		[NonSerialized] internal Transform parentTr;
 		[NonSerialized] internal readonly List<Transform> children = new List<Transform>();
@@ -202,13 +200,10 @@ namespace UnityEngine
 				localPosition = new Vector3(Div(v.x, s.x), Div(v.y, s.y), Div(v.z, s.z));
 			}
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int i) { return children[i]; }
-		public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 
 		public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
@@ -243,8 +238,6 @@ namespace UnityEngine
 			return routine == null ? null : Host.StartCoroutine(this, routine, method);
 		}
 		public void StopCoroutine(string method) { Host.StopCoroutines(this, method); }
-		public void StopAllCoroutines() { Host.StopCoroutines(this, null); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class YieldInstruction { }

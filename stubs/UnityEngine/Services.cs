@@ -24,14 +24,13 @@ namespace UnityEngine
 		internal static void Reset() { time = deltaTime = unscaledTime = levelLoadTime = 0; timeScale = 1; frameCount = 0; }
 	}
 
-	public enum KeyCode { None, A, D, S, W, Escape, Space }
+	public enum KeyCode { None, A, D, S, W }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
 	{
 		public Vector2 position { get; internal set; }
 		public TouchPhase phase { get; internal set; }
-		public int fingerId { get { return 0; } }
 	}
 
 	public static class Input
@@ -72,8 +71,8 @@ namespace UnityEngine
 		}
 	}
 
-	public enum RuntimePlatform { WindowsPlayer, Android, IPhonePlayer }
-	public enum SystemLanguage { English, Russian, Ukrainian, Belarusian, Chinese, German, French, Spanish }
+	public enum RuntimePlatform { WindowsPlayer, Android }
+	public enum SystemLanguage { English, Russian, Ukrainian, Belarusian, Chinese }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
 	public static class Application
@@ -86,10 +85,8 @@ namespace UnityEngine
 			get { return Host.WebBase != null ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; }
 		}
 		public static int targetFrameRate { get; set; }
-		public static int loadedLevel { get { return Host.LoadedScene; } }
 		public static void OpenURL(string url) { Host.OpenedUrls.Add(url); Debug.Log("OpenURL " + url); }
 		public static AsyncOperation LoadLevelAsync(int index) { return Host.LoadSceneAsync(index); }
-		public static void Quit() { Debug.Log("Application.Quit"); }
 	}
 
 	public static class Screen
@@ -318,7 +315,6 @@ namespace UnityEngine
 		public float playbackSpeed = 1;
 		public bool isPlaying;
 		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
 	}
 
 	public class GUIText : Behaviour
@@ -331,23 +327,19 @@ namespace UnityEngine
 	public class AudioClip : Object
 	{
 		public bool isReadyToPlay = true;
-		public float length;
 	}
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
 		public float volume = 1;
-		public bool loop, mute;
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = clip != null; }
 		public void Pause() { isPlaying = false; }
 		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip c) { }
 	}
 	public class AudioListener : Behaviour
 	{
 		public static float volume = 1;
-		public static bool pause;
 	}
 
 	public static class Social
