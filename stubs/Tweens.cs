@@ -18,8 +18,10 @@ internal class TweenRun
 	internal Vector3 from, to;
 	internal float duration, elapsed;
 
+	/// <summary>A new move or scale replaces the one running on the same target, as both libraries do.</summary>
 	internal static void Start(Transform target, bool scale, Vector3 from, Vector3 to, float duration, bool unscaled)
 	{
+		running.RemoveAll(t => t.target == target && t.scale == scale);
 		running.Add(new TweenRun { target = target, scale = scale, from = from, to = to, duration = duration, unscaled = unscaled });
 		if (scale) target.localScale = from; else target.position = from;
 	}
