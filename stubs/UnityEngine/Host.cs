@@ -64,8 +64,7 @@ namespace UnityEngine
 			try { scenes[index](); } finally { building--; }
 			LoadedScene = index;
 			Time.levelLoadTime = Time.time;
-			var roots = objects.Where(g => g.transform.parent == null).ToList();
-			Wake(roots.SelectMany(Subtree).ToList());
+			Wake(objects.ToList());
 		}
 
 		/// <summary>Marks a built hierarchy as a prefab: it never wakes, updates or collides.</summary>
@@ -118,7 +117,8 @@ namespace UnityEngine
 		/// <summary>The player is closing: every live script hears OnApplicationQuit.</summary>
 		public static void Quit() { ForEachLive("OnApplicationQuit"); }
 
-		public static List<GameObject> Live() { return objects.Where(g => !g.isDestroyed).ToList(); }
+		/// <summary>The objects not destroyed, in creation order (a destroyed object leaves the list).</summary>
+		public static List<GameObject> Live() { return objects.ToList(); }
 		public static GameObject Find(string name)
 		{
 			return objects.FirstOrDefault(g => !g.isDestroyed && g.activeInHierarchy && g.name == name)
