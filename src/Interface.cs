@@ -191,6 +191,7 @@ public class Interface : MonoBehaviour {
 
 	public void ShowBuildMode(bool value){
 		BuildMode = value;
+		GameController.StopTime = value;
 		BuildInterface.SetActive(value);
 		HintController.Instance.ShowBuildHint(value, 0);
 		if(!value){

@@ -76,6 +76,10 @@ public class LeaderList : MonoBehaviour {
 		Invoke("CreateList",0);
 	}
 
+	void OnDisable(){
+		Clean();
+	}
+
 	void CreateList(){
 		CreateList(true, new List<User>());
 

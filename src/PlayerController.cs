@@ -458,6 +458,8 @@ public class PlayerController : MonoBehaviour {
 			{
 				PlayerActive = true;
 				lastActivity = Time.time;
+				if (isJoystickControl)
+					manualFire(Input.GetTouch(0).position);
 			}
 			if (GameController.Instance.SimulateMobile)
 			{

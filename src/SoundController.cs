@@ -62,6 +62,7 @@ public class SoundController : MonoBehaviour {
 
 	public void MuteLaser(bool value)
 	{
+		PlayerPrefs.SetInt("LaserMute", value ? 1 : 0);
 		if (value)
 		{
 			LaserEnabled = false;

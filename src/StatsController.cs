@@ -133,10 +133,11 @@ public class StatsController : MonoBehaviour {
 
     public static void setAutoControl(bool value)
     {
-        // Turning auto control on or off also switches AutoFire. The choice is saved as 1 or 0
-        // under "autocontrol".
+        // Turning auto control on or off also switches AutoFire, and manual fire is joystick
+        // control. The choice is saved as 1 or 0 under "autocontrol".
         AutoControls = value;
         AutoFire = value;        
+        PlayerController.isJoystickControl = !value;
         if (value == true)
         {
             PlayerPrefs.SetInt("autocontrol", 1);
@@ -297,6 +298,9 @@ public class StatsController : MonoBehaviour {
         {
             PowerUp = BarController.getRecipe((BarController.RecipeType)power);
         }
+
+        //fire mode
+        setAutoControl(PlayerPrefs.GetInt("autocontrol", 0) == 1);
 
         int _premium = PlayerPrefs.GetInt("Premium", 0);
         if (_premium == 1)

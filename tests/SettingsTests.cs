@@ -19,7 +19,8 @@ public class SettingsTests : GameTest
 	[Fact]
 	public void J24_OptionsSwitchFireSoundMusicVolumeLaserAndQuality()
 	{
-		StartGame();
+		string save = Save("");
+		StartGame("--prefs", save);
 		Do("show OptionsScreen", "press OptionsScreen EnableAuto");
 		Assert.True(StatsController.isAutoControl());
 		Assert.Equal(1, PlayerPrefs.GetInt("autocontrol"));
@@ -50,6 +51,18 @@ public class SettingsTests : GameTest
 		Assert.False(GameController.HexagonEnabled);
 		Assert.False(Find("MatrixController").activeSelf);
 		NoErrors();
+		// after a restart on the same save, with a touch screen
+		Do("press OptionsScreen EnableAuto");
+		StartGame("--prefs", save, "--mobile");
+		Do("show OptionsScreen");
+		Assert.Equal("select_button", Find("ButtonAutofire").GetComponent<OptionButton>().Background.spriteName);
+		Assert.False(SoundController.LaserEnabled);
+		Do("hide OptionsScreen", "click Level1-1", "wait 1", "press Tutorial(Clone) Next", "press Tutorial(Clone) Next", "press Tutorial(Clone) Next", "wait 1");
+		Assert.NotEmpty(GameObject.FindGameObjectsWithTag("bullet"));
+		Do("press OptionsScreen EnableManual", "wait 6");
+		Assert.Empty(GameObject.FindGameObjectsWithTag("bullet"));
+		Do("tap 900 500");
+		Assert.NotEmpty(GameObject.FindGameObjectsWithTag("bullet"));
 	}
 
 	[Fact]
@@ -104,6 +117,8 @@ public class SettingsTests : GameTest
 		float y = tabs[0].transform.localPosition.y;
 		Do("drag 640 300 640 420");
 		Assert.True(tabs[0].transform.localPosition.y > y);
+		Do("hide LeaderScreen", "show LeaderScreen", "wait 0.1");
+		Assert.Equal(21, Host.Live().Count(g => g.name == "LeaderTab(Clone)"));
 	}
 
 	[Fact]

@@ -82,12 +82,16 @@ public class SkillTests : GameTest
 		FirstStage();
 		Do("wait 1");
 		Assert.Equal(Color.green, Find("BuildSprite").GetComponent<UISprite>().color);
-		Do("button Button5");
+		Do("wait 5", "button Button5");
 		Assert.True(Interface.BuildMode);
 		Assert.Contains("BuildInterface", Do("look"));
 		int made = GameController.EnemyCount;
+		var ships = GameObject.FindGameObjectsWithTag("ship").Select(g => g.transform.position).ToList();
+		Assert.NotEmpty(ships);
 		Do("wait 3");
 		Assert.Equal(made, GameController.EnemyCount);
+		Assert.Equal(ships, GameObject.FindGameObjectsWithTag("ship").Select(g => g.transform.position));
+		Assert.Equal(StatsController.getPlanetMaxHP(), StatsController.EarthHP);
 		Do("click TurrelPlace1");
 		Assert.NotNull(Find("BuildEnergy(Clone)"));
 		Assert.False(Find("BuildFire(Clone)").activeSelf);
