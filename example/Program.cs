@@ -1,7 +1,7 @@
 // The start: does the Unity player's part for the game's scripts. It registers the scenes (built in
 // code by Scenes.cs), loads scene 0 (or --scene N), runs the frames and takes typed commands, one a
 // line, printing what the screen shows. Options: --mobile, --language NAME, --prefs FILE, --web URL,
-// --scene N.
+// --scene N, --seed N.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -33,7 +33,11 @@ public static class Program
 			switch (args[i])
 			{
 				case "--mobile": Host.Mobile = true; break;
-				case "--language": Host.Language = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), args[++i], true); break;
+				case "--language":
+					SystemLanguage language;
+					if (Enum.TryParse(args[++i], true, out language)) Host.Language = language;
+					else Out.WriteLine("--language takes " + string.Join(", ", Enum.GetNames(typeof(SystemLanguage))));
+					break;
 				case "--prefs": PlayerPrefs.UseFile(args[++i]); break;
 				case "--web": Host.WebBase = args[++i]; break;
 				case "--scene": scene = int.Parse(args[++i]); break;
@@ -92,6 +96,12 @@ public static class Program
 			case "wait": Host.Run(F(w[1])); break;
 			case "press":
 				if ((g = Need(w[1])) == null) break;
+				// a scene button's wiring reaches the public methods of the object's scripts only
+				if (!g.GetComponentsInChildren<MonoBehaviour>().Any(b => b.gameObject == g && b.GetType().GetMethods().Any(m => m.Name == w[2] && !m.IsStatic)))
+				{
+					Out.WriteLine("no button for " + w[1] + " " + w[2]);
+					break;
+				}
 				if (w.Length > 3) g.SendMessage(w[2], Arg(string.Join(" ", w.Skip(3))));
 				else g.SendMessage(w[2]);
 				Host.Frame();
@@ -106,6 +116,7 @@ public static class Program
 				if ((g = Need(w[1])) == null) break;
 				var c = g.GetComponent<Collider>();
 				var p = Camera.main.WorldToScreenPoint(c != null ? c.bounds.center : g.transform.position);
+				p.z = 0; // a tap at that screen point: the ray starts at the camera
 				Tap(p, p);
 				break;
 			case "tap": Tap(new Vector3(F(w[1]), F(w[2]), 0), new Vector3(F(w[1]), F(w[2]), 0)); break;

@@ -37,7 +37,7 @@ static class Scenes
 	{
 		Clear();
 		Camera();
-		var ground = Obj("Ground", null, 0, 0, 10);
+		var ground = Obj("Ground", null, 0, 0, 0);
 		Box(ground, 178, 100, 1);
 		var boom = Prefab("Explosion", null, typeof(Effect));
 		Add<Test>(Obj("Test"), t => t.Explosion = boom);
@@ -95,7 +95,7 @@ static class Scenes
 		}
 		foreach (var n in new[] { "ice_missile", "flappymissile", "boss_missile" })
 		{
-			var m = Prefab(n, "bomb", typeof(Missile));
+			var m = Prefab(n, n == "boss_missile" ? "boss" : "bomb", typeof(Missile));
 			Box(m, 3, 3);
 			m.GetComponent<Missile>().Speed = 2;
 			if (n == "boss_missile") m.GetComponent<Missile>().TypeOfMissile = MissileType.boss;
@@ -119,7 +119,7 @@ static class Scenes
 			storage.Add(ItemPrefab("Item_" + kind, (ItemType)System.Enum.Parse(typeof(ItemType), kind)));
 		foreach (var n in new[] { "GreenCrystal", "GreenCrystalM", "Diamond" }) storage.Add(ItemPrefab(n, ItemType.crystal));
 		for (int i = 1; i <= 3; i++) storage.Add(AsteroidPrefab("Asteroid" + i + "M", i == 2, i == 3));
-		storage.Add(AsteroidPrefab("mine_asteroid1", false, false));
+		storage.Add(AsteroidPrefab("mine_asteroid1", false, false, true));
 		storage.Add(AsteroidPrefab("mine_asteroid2", false, false));
 		// the turrets, their rings and build buttons
 		string[] turretNames = { "EnergyTurrel", "FireTurrel", "IceTurrel" };
@@ -152,7 +152,7 @@ static class Scenes
 		var mine = Prefab("BossMine", "bomb", typeof(Missile));
 		mine.GetComponent<Missile>().TypeOfMissile = MissileType.mine;
 		Box(mine, 4, 4);
-		var orb = Prefab("EnergyOrb", "bomb", typeof(Missile));
+		var orb = Prefab("EnergyOrb", "boss", typeof(Missile));
 		orb.GetComponent<Missile>().TypeOfMissile = MissileType.boss;
 		Box(orb, 4, 4);
 		storage.Add(mine);
@@ -237,7 +237,7 @@ static class Scenes
 			var lp = Add<LevelPlanet>(planet);
 			for (int s = 1; s <= 3; s++)
 			{
-				var sub = Obj("Level" + p + "-" + s, planet, 0, 22 - s * 12, -5);
+				var sub = Obj("Level" + p + "-" + s, planet, (s - 2) * 10, 0, -5);
 				Box(sub, 8, 8);
 				Add<LevelButton>(sub);
 				Add<MenuObject>(sub, m => { m.Target = menu; m.message = "Level" + p; m.value = s; });
@@ -378,6 +378,9 @@ static class Scenes
 			Add<ButtonIndicator>(i.BuildButton, b => b.SpriteButton = Add<UISprite>(Obj("BuildSprite", i.BuildButton)));
 			i.InventoryScreen = Panel("InventoryScreen", gameScreen);
 			Add<SlideContainer>(i.InventoryScreen, c => { c.Container = new List<GameObject>(); c.shift_speed = 1; });
+			var shakeSlide = Obj("ShakeSlide", i.InventoryScreen, 0, 0, -5);
+			Box(shakeSlide, 170, 40, 1);
+			Add<SlideInput>(shakeSlide, si => { si.Receiver = i.InventoryScreen; si.Method = "OnSlide"; si.SlideDirection = SlideInput.Direction.horizontal; });
 			Wired<Inventory>(i.InventoryScreen, inv =>
 			{
 				inv.IconPrefab = Prefab("ShakeItem", null, typeof(SpriteRenderer));
@@ -631,12 +634,13 @@ static class Scenes
 		return g;
 	}
 
-	static GameObject AsteroidPrefab(string name, bool ice, bool fire)
+	static GameObject AsteroidPrefab(string name, bool ice, bool fire, bool agressive = false)
 	{
 		var g = Prefab(name, "trash", typeof(Asteroid));
 		var a = g.GetComponent<Asteroid>();
 		a.Ice = ice;
 		a.Fire = fire;
+		a.Agressive = agressive;
 		Box(g, 6, 6);
 		return g;
 	}

@@ -74,8 +74,10 @@ public class BetweenStagesTests : GameTest
 	[Fact]
 	public void J20_AShakeFromTheInventoryWorksAtOnce()
 	{
-		StartWith("Shake2 i 1;Recipe2 i 1");
+		StartWith("Shake2 i 1;Recipe2 i 1;Shake3 i 1;Recipe3 i 1");
 		Do("click Level1-1", "wait 1", "press Interface ShowInventory true");
+		Assert.Contains("CocktailName: Martian Sky", Do("look"));
+		Do("drag 500 360 700 360");
 		Assert.Contains("CocktailName: Black Hole", Do("look"));
 		Assert.False(PlayerController.auto_loot);
 		Do("press InventoryScreen Drink");

@@ -22,7 +22,10 @@ public class BossTests : GameTest
 			Assert.True(Find("BossHP").activeInHierarchy);
 			switch (id)
 			{
-				case 1: Assert.True(Count<Missile>(m => m.TypeOfMissile == MissileType.boss) > 0); break;
+				case 1:
+					Assert.True(Count<Missile>(m => m.TypeOfMissile == MissileType.boss) > 0);
+					Assert.True(StatsController.UniversalHP < 3);
+					break;
 				case 2:
 					var laser = boss.transform.GetChild(boss.transform.childCount - 1).GetComponent<Boss2Behaviour>().transform;
 					var turn = laser.rotation;
@@ -35,7 +38,10 @@ public class BossTests : GameTest
 					Assert.True(Count<Missile>(m => m.TypeOfMissile == MissileType.mine) > 0);
 					break;
 				case 4: Assert.True(Count<Enemy>(e => e.ID == 4) > 0); break;
-				case 5: Assert.True(Count<Missile>(m => m.name.StartsWith("EnergyOrb")) > 0); break;
+				case 5:
+					Assert.True(Count<Missile>(m => m.name.StartsWith("EnergyOrb")) > 0);
+					Assert.True(StatsController.UniversalHP < 3);
+					break;
 				case 6: Assert.True(Count<Bullet>(b => b.name.StartsWith("Lazer")) > 0); break;
 			}
 			int blue = StatsController.BlueCrystals;

@@ -255,8 +255,8 @@ public class SettingsTests : GameTest
 	public void J35_ExplosionTestScene()
 	{
 		Start("--scene", "2");
-		Do("wait 0.1", "tap 640 400");
-		Assert.NotNull(Find("Explosion(Clone)"));
+		Do("wait 0.1", "tap 640 400", "tap 300 200");
+		Assert.Equal(2, Host.Live().Where(g => g.name == "Explosion(Clone)").Select(g => g.transform.position).Distinct().Count());
 		var trash = Find("Trash0").transform.position;
 		Do("wait 0.5");
 		Assert.NotEqual(trash, Find("Trash0").transform.position);

@@ -34,6 +34,7 @@ public class StageTests : GameTest
 		Assert.Contains("TotalReward: " + StatsController.TotalReward, screen);
 		Do("press Interface ToLevels");
 		Assert.Equal(2, Find("Level1-2").GetComponent<LevelButton>().status);
+		Assert.Contains("planet 1 level 1 ", Do("click Level1-1", "wait 1", "look"));
 		NoErrors();
 	}
 }
