@@ -11,19 +11,11 @@ public class Asteroid : MonoBehaviour {
 	public bool Agressive = false;
 	public int Health = 60;
 	public float Speed = 25f;
-	public float Spin = 30f;
 
-	float drift;
 	bool broken;
 
-	void Start () {
-		// drifts toward the middle of the field as it crosses
-		drift = -transform.position.y * 0.1f;
-	}
-
 	void Update () {
-		transform.position += new Vector3(-Speed * Time.deltaTime, drift * Time.deltaTime, 0f);
-		transform.Rotate(0f, 0f, Spin * Time.deltaTime);
+		transform.position += new Vector3(-Speed * Time.deltaTime, 0f, 0f);
 		if(transform.position.x <= -100f){
 			GameController.Instance.RemoverAsteroid(gameObject);
 			Destroy(gameObject);
@@ -46,9 +38,7 @@ public class Asteroid : MonoBehaviour {
 		if(col.tag == "bullet"){
 			col.gameObject.SetActive(false);
 			Damage(StatsController.RageMode ? StatsController.missilePower : (int)(StatsController.Instance.Damage * PlayerController.bonus_attack));
-		}else if(col.tag == "bomb"){
-			Damage(Health);
-		}else if(col.tag == "player"){
+		}else if(col.tag == "bomb" && col.GetComponent<Missile>().TypeOfMissile == MissileType.player){
 			Damage(Health);
 		}
 	}

@@ -76,16 +76,11 @@ public class Interface : MonoBehaviour {
 		Instance = this;
 	}
 
-	// ---- stage flow ----
 
 	public void StartLevel(int planet, int sublevel, bool survival){
 		StatsController.Survival = survival;
 		LevelsScreen.SetActive(false);
-		ShopScreen.SetActive(false);
-		BarScreen.SetActive(false);
 		GameScreen.SetActive(true);
-		paused = false;
-		GameController.isPauseMode = false;
 		GameController.Instance.SetLevel(planet, (planet-1)*4+sublevel);
 		PlayerController.Instance.Load();
 		GameController.Instance.Replay();
@@ -127,6 +122,7 @@ public class Interface : MonoBehaviour {
 		AlienText.SetActive(false);
 		BlackPlane.SetActive(false);
 		CatHint.Close();
+		HintController.Instance.HideHeartHint();
 		if(TutorialObject != null){
 			Destroy(TutorialObject);
 		}
@@ -166,6 +162,7 @@ public class Interface : MonoBehaviour {
 
 	public void HideMenu(){
 		LoseMenu.SetActive(false);
+		CatHint.Close();
 	}
 
 	public void HideFinal(){
@@ -234,7 +231,6 @@ public class Interface : MonoBehaviour {
 		ShowBlackPlane(value, time);
 	}
 
-	// ---- revive ----
 
 	public void ShowReviveMenu(){
 		RevivePriceLabel.text = GameController.RevivePrice.ToString();
@@ -267,7 +263,6 @@ public class Interface : MonoBehaviour {
 		}
 	}
 
-	// ---- rewards ----
 
 	public void SetRewardTime(){
 		RewardLastTime = DateTime.UtcNow;
@@ -280,8 +275,8 @@ public class Interface : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Credits the crystals at once; a counter counts them up, and the pieces fall for show and are
-	/// picked by a click.
+	/// Credits the crystals at once; a counter counts them up, and the pieces are scattered for show
+	/// and picked by a click.
 	/// </summary>
 	public void ShowCrystalRain(int kind, int amount, int pieces){
 		if(kind == 0){
@@ -313,13 +308,11 @@ public class Interface : MonoBehaviour {
 	}
 
 	public void PressReward(int id){
-		if(id >= 0 && id < RainList.Count && RainList[id] != null){
+		if(RainList[id] != null){
 			Destroy(RainList[id]);
-			SoundController.Instance.PickSound();
 		}
 	}
 
-	// ---- skills ----
 
 	public void PressBomb(){
 		if(Time.time - bomb_time >= StatsController.BombDelay && StatsController.Energy >= StatsController.MissileCost){
@@ -377,7 +370,6 @@ public class Interface : MonoBehaviour {
 		}
 	}
 
-	// ---- tutorial ----
 
 	public void StartTutorial(){
 		if(TutorialObject != null){
@@ -392,7 +384,6 @@ public class Interface : MonoBehaviour {
 		GameController.Instance.EnableControl();
 	}
 
-	// ---- other ----
 
 	static Translation.TextType[] CatTips = new Translation.TextType[] {
 		Translation.TextType.CatTipWiseCat, Translation.TextType.CatTipPlayAgain, Translation.TextType.CatTipWorry,
@@ -402,7 +393,7 @@ public class Interface : MonoBehaviour {
 	public void ShowCatHint(bool value, int code){
 		if(value){
 			CatHint.gameObject.SetActive(true);
-			CatHint.setText(Translation.getTranslate(CatTips[code >= 0 && code < CatTips.Length ? code : 0]));
+			CatHint.setText(Translation.getTranslate(CatTips[code]));
 		}else{
 			CatHint.Close();
 		}
@@ -430,9 +421,6 @@ public class Interface : MonoBehaviour {
 	}
 
 	public Sprite GetShakeIcon(int type){
-		if(type >= 0 && type < ShakeIcons.Count){
-			return ShakeIcons[type];
-		}
-		return null;
+		return ShakeIcons[type];
 	}
 }

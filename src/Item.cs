@@ -1,14 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// Loot (tag "item"): drifts slowly to the left, flies to the player once magnetised and is picked
-/// up by the player's trigger. It is known to GameController from Start to OnDestroy.
+/// Loot (tag "item"): flies to the player once magnetised and is picked up by the player's
+/// trigger. It is known to GameController from Start to OnDestroy.
 /// </summary>
 public class Item : MonoBehaviour {
 
 	public ItemType Type;
 	public bool magnited = false;
-	public float DriftSpeed = 5f;
 	public float MagnetSpeed = 60f;
 	public float LifeTime = 15f;
 
@@ -23,8 +22,6 @@ public class Item : MonoBehaviour {
 			Vector3 way = target - transform.position;
 			float step = MagnetSpeed * Time.deltaTime;
 			transform.position = way.magnitude <= step ? target : transform.position + way.normalized * step;
-		}else{
-			transform.position += new Vector3(-DriftSpeed * Time.deltaTime, 0f, 0f);
 		}
 	}
 

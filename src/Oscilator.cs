@@ -19,13 +19,13 @@ public class Oscilator : MonoBehaviour {
 	public float SpreadSpeed = 100f;
 	public float MaxRadius = 200f;
 
-	class Wave {
+	class Ring {
 		public Vector2 center;
 		public float radius;
 		public float power = 1f;
 	}
 
-	List<Wave> Waves = new List<Wave>();
+	List<Ring> Waves = new List<Ring>();
 	bool running;
 
 	void Awake () {
@@ -44,17 +44,13 @@ public class Oscilator : MonoBehaviour {
 		Shape();
 	}
 
-	public int WaveCount {
-		get { return Waves.Count; }
-	}
-
 	/// <summary>Starts a wave from a screen point; with ReverseCircles it runs inward instead.</summary>
 	public void setCircleScreen(float x, float y){
 		if(!running || Camera.main == null){
 			return;
 		}
 		Vector3 p = Camera.main.ScreenToWorldPoint(new Vector3(x, y, 0f));
-		Wave w = new Wave();
+		Ring w = new Ring();
 		w.center = new Vector2(p.x, p.y);
 		w.radius = ReverseCircles ? MaxRadius : 0f;
 		Waves.Add(w);
@@ -73,7 +69,7 @@ public class Oscilator : MonoBehaviour {
 		}
 		float step = SpreadSpeed * WaveSpeed * Time.deltaTime;
 		for(int i = Waves.Count - 1; i >= 0; i--){
-			Wave w = Waves[i];
+			Ring w = Waves[i];
 			w.radius += ReverseCircles ? -step : step;
 			if(isEnergyLoss){
 				w.power = Mathf.Clamp01(1f - Mathf.Abs(w.radius - (ReverseCircles ? MaxRadius : 0f)) / MaxRadius);
@@ -96,7 +92,7 @@ public class Oscilator : MonoBehaviour {
 			}
 			Vector3 pos = cell.transform.localPosition;
 			float lift = 0f;
-			foreach(Wave w in Waves){
+			foreach(Ring w in Waves){
 				float d = Mathf.Abs(Vector2.Distance(w.center, cell.transform.position) - w.radius);
 				if(d < waveRange){
 					lift = Mathf.Lerp(lift, 1f, w.power * (1f - d / waveRange));

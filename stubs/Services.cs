@@ -29,10 +29,7 @@ public static class UnityAdsHelper
 public class GoogleUniversalAnalytics
 {
 	public enum HitType { Screenview, Event }
-	public static readonly List<string> Hits = new List<string>();
 	string hit;
-
-	static GoogleUniversalAnalytics() { Host.Resetting += Hits.Clear; }
 
 	public void beginHit(HitType type) { hit = type.ToString().ToLowerInvariant(); }
 	public void addScreenResolution(int width, int height) { hit += " " + width + "x" + height; }
@@ -42,5 +39,5 @@ public class GoogleUniversalAnalytics
 	{
 		Log("event " + category + " " + action + (label != null ? " " + label : "") + (value >= 0 ? " " + value : ""));
 	}
-	static void Log(string text) { Hits.Add(text); Debug.Log("analytics: " + text); }
+	static void Log(string text) { Debug.Log("analytics: " + text); }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Soomla Store billing plug-in. It holds the catalogue that the game gives it and
+// Stand-in for the Soomla Store billing plug-in. It takes the catalogue that the game gives it and
 // answers unpaid: BuyItem buys nothing and raises no purchase event. Only a test's own call of
 // StoreEvents.OnItemPurchased stands for a paid purchase.
 using System;
@@ -7,20 +7,12 @@ using UnityEngine;
 
 namespace Soomla.Store
 {
-	public interface IStoreAssets
-	{
-		int GetVersion();
-		VirtualCurrency[] GetCurrencies();
-		VirtualGood[] GetGoods();
-		VirtualCurrencyPack[] GetCurrencyPacks();
-		VirtualCategory[] GetCategories();
-	}
+	public interface IStoreAssets { }
 
 	public abstract class VirtualItem
 	{
-		public string Name, Description;
 		public string ItemId { get; private set; }
-		protected VirtualItem(string name, string description, string itemId) { Name = name; Description = description; ItemId = itemId; }
+		protected VirtualItem(string name, string description, string itemId) { ItemId = itemId; }
 	}
 
 	public class VirtualCurrency : VirtualItem
@@ -32,24 +24,19 @@ namespace Soomla.Store
 
 	public class PurchaseWithMarket : PurchaseType
 	{
-		public string ProductId;
-		public double Price;
-		public PurchaseWithMarket(string productId, double price) { ProductId = productId; Price = price; }
+		public PurchaseWithMarket(string productId, double price) { }
 	}
 
 	public abstract class PurchasableVirtualItem : VirtualItem
 	{
-		public PurchaseType PurchaseType;
 		protected PurchasableVirtualItem(string name, string description, string itemId, PurchaseType purchaseType)
-			: base(name, description, itemId) { PurchaseType = purchaseType; }
+			: base(name, description, itemId) { }
 	}
 
 	public class VirtualCurrencyPack : PurchasableVirtualItem
 	{
-		public int CurrencyAmount;
-		public string CurrencyItemId;
 		public VirtualCurrencyPack(string name, string description, string itemId, int currencyAmount, string currencyItemId, PurchaseType purchaseType)
-			: base(name, description, itemId, purchaseType) { CurrencyAmount = currencyAmount; CurrencyItemId = currencyItemId; }
+			: base(name, description, itemId, purchaseType) { }
 	}
 
 	public abstract class VirtualGood : PurchasableVirtualItem
@@ -59,9 +46,7 @@ namespace Soomla.Store
 
 	public class VirtualCategory
 	{
-		public string Name;
-		public List<string> GoodItemIds;
-		public VirtualCategory(string name, List<string> goodItemIds) { Name = name; GoodItemIds = goodItemIds; }
+		public VirtualCategory(string name, List<string> goodItemIds) { }
 	}
 
 	public static class StoreEvents
@@ -84,10 +69,8 @@ namespace Soomla.Store
 
 	public static class SoomlaStore
 	{
-		internal static IStoreAssets Assets;
 		public static void Initialize(IStoreAssets assets)
 		{
-			Assets = assets;
 			StoreEvents.OnSoomlaStoreInitialized();
 		}
 	}

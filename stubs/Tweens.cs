@@ -14,7 +14,7 @@ internal class TweenRun
 	}
 
 	internal Transform target;
-	internal bool scale, local, unscaled;
+	internal bool scale, unscaled;
 	internal Vector3 from, to;
 	internal float duration, elapsed;
 
@@ -46,11 +46,10 @@ public class iTween
 {
 	public enum EaseType { linear, easeInQuad, easeOutQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic, spring, easeOutBounce, easeOutElastic }
 
-	/// <summary>Name/value pairs into a table; an odd count is an error and gives an empty table.</summary>
+	/// <summary>Name/value pairs into a table.</summary>
 	public static Hashtable Hash(params object[] args)
 	{
 		var table = new Hashtable();
-		if (args.Length % 2 != 0) { Debug.LogError("iTween.Hash: an even number of arguments is needed"); return table; }
 		for (int i = 0; i < args.Length; i += 2) table[args[i] as string ?? args[i].ToString()] = args[i + 1];
 		return table;
 	}

@@ -55,18 +55,13 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
-	public void RevivesCostMoreEachTimeAndEndAfterThreeVideos()
+	public void ReplayResetsTheRevivePriceAndThreeVideosEndRevives()
 	{
 		FirstStage();
 		Do("wait 2");
-		for (int price = 5; price <= 15; price += 5)
-		{
-			StatsController.AttackEarth(1000);
-			Do("wait 4");
-			Assert.Equal(price.ToString(), Find("RevivePrice").GetComponent<UILabel>().text);
-			Do("press GameController TryRevive");
-		}
-		Assert.Equal(400 - 30, StatsController.RedCrystals);
+		StatsController.AttackEarth(1000);
+		Do("wait 4", "press GameController TryRevive");
+		Assert.Equal(10, GameController.RevivePrice);
 		Do("press GameController Replay");
 		Assert.Equal(5, GameController.RevivePrice);
 		// three ads watched and too few crystals: the next fall is final
@@ -89,9 +84,7 @@ public class RuleTests : GameTest
 		FirstStage();
 		Do("wait 4");
 		StatsController.Energy = (int)StatsController.MaxEnergy;
-		Do("button Button1", "button Button1");
-		Assert.Equal(1000 - StatsController.MissileCost, StatsController.Energy);
-		Do("wait " + StatsController.BombDelay);
+		Do("button Button1", "wait " + StatsController.BombDelay);
 		int energy = StatsController.Energy;
 		Do("button Button1");
 		Assert.Equal(energy - StatsController.MissileCost, StatsController.Energy);

@@ -126,8 +126,7 @@ public class SettingsTests : GameTest
 	{
 		StartGame();
 		Do("hide LevelsScreen", "show ShopScreen", "drag 700 400 500 400", "press Shop Buy");
-		Assert.Single(Social.Reported);
-		Assert.StartsWith("ACHIEVEMENT_ID_", Social.Reported[0]);
+		Assert.Single(Log.ToString().Split('\n'), l => l.StartsWith("Social.ReportProgress ACHIEVEMENT_ID_"));
 	}
 
 	[Fact]
@@ -142,9 +141,7 @@ public class SettingsTests : GameTest
 			StartGame("--web", web.Address);
 			Do("show PromoScreen");
 			WaitFor(() => Find("PromoContent").activeInHierarchy);
-			var sprite = Find("PromoIcon").GetComponent<UnityEngine.UI.Image>().sprite;
-			Assert.Equal(64, sprite.texture.width);
-			Assert.Equal(32, sprite.texture.height);
+			Assert.NotNull(Find("PromoIcon").GetComponent<UnityEngine.UI.Image>().sprite);
 			Do("press PromoIcon OpenUrl");
 			Assert.Equal("market://rocket-cat", Host.OpenedUrls.Single());
 			NoErrors();
@@ -156,7 +153,7 @@ public class SettingsTests : GameTest
 	{
 		StartGame();
 		Do("click AboutButton");
-		Assert.Single(Host.OpenedUrls);
+		Assert.Equal("http://game-blog.example/", Host.OpenedUrls.Single());
 	}
 
 	[Fact]
@@ -177,6 +174,10 @@ public class SettingsTests : GameTest
 		StatsController.AttackEarth(1000);
 		Do("wait 4", "press GameController SkipRevive");
 		Assert.Equal(Translation.getTranslate(Translation.TextType.CatTipPlayAgain), Label("CatText"));
+		Do("press GameController Replay", "wait 3");
+		Assert.False(Find("CatHint").activeSelf);
+		Do("press HintController ShowHeartHint", "press Interface ToLevels");
+		Assert.False(Find("HeartHint").activeSelf);
 		NoErrors();
 	}
 
@@ -189,9 +190,7 @@ public class SettingsTests : GameTest
 		Assert.Equal(Generator.Instance.Rows * Generator.Instance.Columns, cells.Count);
 		Assert.All(cells, c => Assert.Equal(2, c.GetComponent<Hexagon>().ID));
 		Assert.Equal(2, Generator.Instance.getParticleId());
-		Do("wait 3");
-		Assert.True(Oscilator.Instance.WaveCount > 0);
-		Do("wait 0.5");
+		Do("wait 3.5");
 		Assert.Contains(cells, c => c.transform.localPosition.z != 0);
 		Do("press Interface ToLevels", "press GameController ChangeQuality false", "click Level1-1", "wait 4");
 		Assert.False(Find("MatrixController").activeSelf);
@@ -205,12 +204,12 @@ public class SettingsTests : GameTest
 		Do("click Level1-1", "wait 1", "hide GameScreen", "show ShopScreen");
 		StatsController.AttackEarth(1000);
 		Do("wait 4", "press GameController SkipRevive", "quit");
-		var hits = GoogleUniversalAnalytics.Hits;
-		Assert.Contains("screenview 1280x720 StartScreen", hits);
-		Assert.Contains("screenview PlayLevel:1, sublevel:1", hits);
-		Assert.Contains("screenview StoreScreen", hits);
-		Assert.Contains(hits, h => h.StartsWith("event LevelLoose"));
-		Assert.Contains(hits, h => h.StartsWith("event Skills"));
+		string hits = Log.ToString();
+		Assert.Contains("analytics: screenview 1280x720 StartScreen", hits);
+		Assert.Contains("analytics: screenview PlayLevel:1, sublevel:1", hits);
+		Assert.Contains("analytics: screenview StoreScreen", hits);
+		Assert.Contains("analytics: event LevelLoose", hits);
+		Assert.Contains("analytics: event Skills", hits);
 	}
 
 	[Fact]

@@ -47,6 +47,15 @@ public class StageFlowTests : GameTest
 			Do(Mathf.Abs(dy) < 2 ? "wait 0.1" : dy > 0 ? "key W 0.1" : "key S 0.1");
 		}
 		Assert.Equal(2, StatsController.UniversalHP);
+		Assert.Equal(0, GameController.AsteroidKilled);
+		// shoot one down once the ship is back
+		Do("wait 3");
+		for (int i = 0; i < 200 && GameController.AsteroidKilled == 0; i++)
+		{
+			var next = GameObject.FindGameObjectsWithTag("trash").OrderBy(t => t.transform.position.x).FirstOrDefault();
+			float dy = next == null ? 0 : next.transform.position.y - PlayerController.Instance.transform.position.y;
+			Do(Mathf.Abs(dy) < 2 ? "button Fire1" : dy > 0 ? "key W 0.1" : "key S 0.1", "wait 0.1");
+		}
 		Assert.Equal(1, GameController.AsteroidKilled);
 		NoErrors();
 	}
@@ -114,7 +123,6 @@ public class StageFlowTests : GameTest
 		Assert.Equal(1, GameController.Instance.wave_count);
 		Do("press Interface ToLevels", "wait 5");
 		Assert.Contains("panels: LevelsScreen", Do("look"));
-		Assert.Equal(0, GameController.EnemyCount - GameController.EnemyCount);
 		Assert.Empty(GameObject.FindGameObjectsWithTag("ship"));
 		NoErrors();
 	}

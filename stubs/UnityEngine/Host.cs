@@ -53,7 +53,7 @@ namespace UnityEngine
 			touching.Clear(); scenes.Clear(); Errors.Clear(); OpenedUrls.Clear();
 			building = 0; fixedTime = 0; hovered = pressed = null; loading = null; LoadedScene = -1;
 			Mobile = false; Language = SystemLanguage.English; WebBase = null;
-			Time.Reset(); Input.Reset(); PlayerPrefs.Reset(); Social.Reported.Clear();
+			Time.Reset(); Input.Reset(); PlayerPrefs.Reset();
 			if (Resetting != null) Resetting();
 		}
 

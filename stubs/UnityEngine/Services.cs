@@ -16,7 +16,6 @@ namespace UnityEngine
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; }
 		public static float unscaledTime { get; internal set; }
-		public static float fixedDeltaTime { get { return Host.FrameTime; } set { } }
 		public static float timeScale { get; set; }
 		public static int frameCount { get; internal set; }
 		internal static float levelLoadTime;
@@ -131,18 +130,15 @@ namespace UnityEngine
 		public static void SetString(string key, string v) { Set(key, v ?? ""); }
 		public static int GetInt(string key) { return Get(key, 0); }
 		public static int GetInt(string key, int fallback) { return Get(key, fallback); }
-		public static float GetFloat(string key, float fallback = 0) { return Get(key, fallback); }
 		public static string GetString(string key, string fallback = "") { return Get(key, fallback); }
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void DeleteKey(string key) { if (values.Remove(key)) Write(); }
-		public static void Save() { }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { Host.Out.WriteLine(message); }
 		public static void LogWarning(object message) { Host.Out.WriteLine("warning: " + message); }
-		public static void LogError(object message) { Host.Out.WriteLine("error: " + message); }
 	}
 
 	public class Camera : Behaviour
@@ -180,7 +176,6 @@ namespace UnityEngine
 	{
 		bool on = true;
 		public bool enabled { get { return on; } set { on = value; } }
-		public bool isTrigger = true;
 		internal virtual Vector3 LocalCenter { get { return Vector3.zero; } }
 		internal virtual Vector3 LocalSize { get { return Vector3.one; } }
 		public Bounds bounds
@@ -252,7 +247,6 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public float mass = 1;
 		public void AddExplosionForce(float force, Vector3 position, float radius, float upwards)
 		{
 			var d = transform.position - position;
@@ -260,7 +254,7 @@ namespace UnityEngine
 			if (radius > 0 && dist > radius) return;
 			float falloff = radius > 0 ? 1 - dist / radius : 1;
 			var dir = dist > 1e-5f ? d / dist : Vector3.up;
-			velocity += (dir + Vector3.up * upwards * 0.1f).normalized * (force * falloff / Math.Max(mass, 1e-3f) * Host.FrameTime);
+			velocity += (dir + Vector3.up * upwards * 0.1f).normalized * (force * falloff * Host.FrameTime);
 		}
 	}
 
@@ -301,8 +295,7 @@ namespace UnityEngine
 	public class Sprite : Object
 	{
 		public Texture2D texture;
-		public Rect rect;
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect }; }
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture }; }
 	}
 	public class SpriteRenderer : Renderer
 	{
@@ -344,10 +337,8 @@ namespace UnityEngine
 
 	public static class Social
 	{
-		public static readonly List<string> Reported = new List<string>();
 		public static void ReportProgress(string id, double progress, Action<bool> callback)
 		{
-			Reported.Add(id);
 			Debug.Log("Social.ReportProgress " + id + " " + progress);
 			if (callback != null) callback(true);
 		}
