@@ -116,7 +116,6 @@ public static class Program
 				if ((g = Need(w[1])) == null) break;
 				var c = g.GetComponent<Collider>();
 				var p = Camera.main.WorldToScreenPoint(c != null ? c.bounds.center : g.transform.position);
-				p.z = 0; // a tap at that screen point: the ray starts at the camera
 				Tap(p, p);
 				break;
 			case "tap": Tap(new Vector3(F(w[1]), F(w[2]), 0), new Vector3(F(w[1]), F(w[2]), 0)); break;

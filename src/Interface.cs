@@ -76,7 +76,6 @@ public class Interface : MonoBehaviour {
 		Instance = this;
 	}
 
-
 	public void StartLevel(int planet, int sublevel, bool survival){
 		StatsController.Survival = survival;
 		LevelsScreen.SetActive(false);
@@ -231,7 +230,6 @@ public class Interface : MonoBehaviour {
 		ShowBlackPlane(value, time);
 	}
 
-
 	public void ShowReviveMenu(){
 		RevivePriceLabel.text = GameController.RevivePrice.ToString();
 		ReviveMenu.SetActive(true);
@@ -262,7 +260,6 @@ public class Interface : MonoBehaviour {
 			ShowCrystalRain(RewardKinds[index], RewardAmounts[index], 5);
 		}
 	}
-
 
 	public void SetRewardTime(){
 		RewardLastTime = DateTime.UtcNow;
@@ -312,7 +309,6 @@ public class Interface : MonoBehaviour {
 			Destroy(RainList[id]);
 		}
 	}
-
 
 	public void PressBomb(){
 		if(Time.time - bomb_time >= StatsController.BombDelay && StatsController.Energy >= StatsController.MissileCost){
@@ -370,7 +366,6 @@ public class Interface : MonoBehaviour {
 		}
 	}
 
-
 	public void StartTutorial(){
 		if(TutorialObject != null){
 			Destroy(TutorialObject);
@@ -384,7 +379,6 @@ public class Interface : MonoBehaviour {
 		GameController.Instance.EnableControl();
 	}
 
-
 	static Translation.TextType[] CatTips = new Translation.TextType[] {
 		Translation.TextType.CatTipWiseCat, Translation.TextType.CatTipPlayAgain, Translation.TextType.CatTipWorry,
 		Translation.TextType.CatTipSomeday, Translation.TextType.CatTipWait };
@@ -392,8 +386,7 @@ public class Interface : MonoBehaviour {
 	/// <summary>The cat's hint by code, e.g. 1 after a loss.</summary>
 	public void ShowCatHint(bool value, int code){
 		if(value){
-			CatHint.gameObject.SetActive(true);
-			CatHint.setText(Translation.getTranslate(CatTips[code]));
+			ShowCatHint(Translation.getTranslate(CatTips[code]));
 		}else{
 			CatHint.Close();
 		}

@@ -153,7 +153,8 @@ namespace UnityEngine
 			}
 		}
 		float HalfWidth { get { return orthographicSize * Screen.width / Screen.height; } }
-		public Ray ScreenPointToRay(Vector3 p) { return new Ray(ScreenToWorldPoint(p), Vector3.forward); }
+		/// <summary>As in Unity, the point's z is not read: the ray starts at the camera.</summary>
+		public Ray ScreenPointToRay(Vector3 p) { return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0)), Vector3.forward); }
 		public Vector3 ScreenToWorldPoint(Vector3 p)
 		{
 			var c = transform.position;
