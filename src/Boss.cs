@@ -154,9 +154,8 @@ public class Boss : MonoBehaviour
       damage += UnityEngine.Random.Range(0, 10);
       last_hit = Time.time; 
       SumDamage += damage; 
-      // Hits that arrive before showDamage runs are summed into SumDamage, and only the first hit
-      // in that window subtracts from Health. Example: hits of 20 and 15 within 0.05 s subtract
-      // only the first value, 20 plus its random bonus, but the popup shows the total.
+      // Hits that arrive before showDamage runs are summed into SumDamage and shown as one popup;
+      // each hit subtracts its own damage from Health.
       if (!total_damage) {
         total_damage = true; 
         critical = false;
@@ -168,6 +167,8 @@ public class Boss : MonoBehaviour
         }
         Invoke("showDamage", 0.05f);
         Health -= SumDamage;
+      } else {
+        Health -= damage;
       }
       float num = (float)Health / (float)MaxHealth;
       Interface.Instance.SetBossHP (num);

@@ -54,4 +54,20 @@ public class BossTests : GameTest
 			NoErrors();
 		}
 	}
+
+	/// <summary>A double shot's two hits land together: the boss loses what its damage number shows.</summary>
+	[Fact]
+	public void J6_EveryHitOnTheBossCounts()
+	{
+		StartWith("Damage i 2");
+		Do("press LevelMenu Boss 1", "wait 8");
+		var boss = Object.FindObjectsOfType(typeof(Boss)).Cast<Boss>().Single();
+		for (int i = 0; i < 30 && Mathf.Abs(boss.transform.position.y - PlayerController.Instance.transform.position.y) > 3; i++)
+			Do(boss.transform.position.y > PlayerController.Instance.transform.position.y ? "key W 0.1" : "key S 0.1");
+		var bar = Find("BossHPBar").GetComponent<UISprite>();
+		float before = bar.fillAmount;
+		Do("button Fire1", "wait 1.5");
+		int shown = int.Parse(Find("DamageText(Clone)").GetComponent<GUIText>().text);
+		Assert.Equal(shown, (before - bar.fillAmount) * boss.MaxHealth, 1);
+	}
 }
