@@ -201,9 +201,6 @@ public class PlayerController : MonoBehaviour {
 	public void LoadBoosters()
 	{
 		var cocktail = StatsController.getPowerUp();
-		// With no power-up, nothing is reset, and the static boosters keep whatever the previous
-		// load left in them.
-		if (cocktail != null)
 		{
 			BonusCocktail = (BarController.CocktailRecipe)cocktail;
 			
@@ -240,6 +237,9 @@ public class PlayerController : MonoBehaviour {
 			// This cancels any Magnet repeat from an earlier load, so AutoLoot cannot stack a
 			// second repeating call.
 			CancelInvoke("Magnet");
+			// With no power-up the boosters stay as reset above.
+			if (cocktail == null)
+				return;
 			
 			//speed
 			if (BonusCocktail.Contains(BonusType.SpeedUp)) {
@@ -854,7 +854,8 @@ public class PlayerController : MonoBehaviour {
 			if (ShipModel != null)
 				ShipModel.SendMessage("EnableShield",true,SendMessageOptions.DontRequireReceiver);
 			// A negative time leaves the shield on until DisableShield is called. A timer left
-			// pending from an earlier call still ends a later, longer shield.
+			// pending from an earlier call is replaced, so it cannot end a later, longer shield.
+			CancelInvoke("DisableShield");
 			if (time>=0)
 				Invoke("DisableShield",time);
 		}

@@ -20,6 +20,7 @@ public class SlideInput : MonoBehaviour {
 	public GameObject Receiver;
 	public string Method;
 	private bool sliding;
+	private bool touchStarted;
 	public float ScrollSpeed;
 	private float scroll_start;
 	public bool acceleration;
@@ -50,11 +51,12 @@ public class SlideInput : MonoBehaviour {
                 R = Camera.main.ScreenPointToRay(touch.position);
 				if (touch.phase == TouchPhase.Began) {
 					startSlide = true;
+					touchStarted = false;
 				}
 				// Unless allow_static is set, a finger that is touching but not moving stops the
-				// slide.
+				// slide; moving again resumes it only for a touch that began on this collider.
 				if (touch.phase == TouchPhase.Moved) {
-					sliding = true;
+					sliding = touchStarted;
 				}else if (!allow_static) {
 					sliding = false;
 				}
@@ -70,6 +72,7 @@ public class SlideInput : MonoBehaviour {
 				FirstTouch.x = Hit.point.x;
 				FirstTouch.y = Hit.point.y;
 				sliding = true;
+				touchStarted = true;
             } else if (sliding) {
 				FloatingTouch.x = Hit.point.x;
 				FloatingTouch.y = Hit.point.y;

@@ -68,6 +68,11 @@ public class BetweenStagesTests : GameTest
 		Assert.Equal(1, PlayerPrefs.GetInt("PowerUp"));
 		Do("press BarController Exit", "click Level1-1", "wait 1");
 		Assert.Equal(12, PlayerController.critical_chance);
+		// given up, the drink is used up and the next stage runs without its effects
+		StatsController.AttackEarth(1000);
+		Do("wait 4", "press GameController SkipRevive", "press Interface ToLevels", "click Level1-1", "wait 1");
+		Assert.Equal(0, PlayerPrefs.GetInt("PowerUp"));
+		Assert.Equal(10, PlayerController.critical_chance);
 		NoErrors();
 	}
 
@@ -84,6 +89,20 @@ public class BetweenStagesTests : GameTest
 		Assert.True(PlayerController.auto_loot);
 		Assert.Equal(2, PlayerPrefs.GetInt("PowerUp"));
 		NoErrors();
+	}
+
+	/// <summary>On a touch screen a swipe that begins outside the shakes does not move them; one on them does.</summary>
+	[Fact]
+	public void J20_OnATouchScreenOnlyASwipeOnTheShakesMovesThem()
+	{
+		StartWith("Shake2 i 1;Recipe2 i 1;Shake3 i 1;Recipe3 i 1", "--mobile");
+		Do("click Level1-1", "wait 1", "press Interface ShowInventory true");
+		var shake = Find("InventoryScreen").GetComponent<SlideContainer>().Container[0].transform;
+		float x = shake.localPosition.x;
+		Do("drag 900 650 900 360");
+		Assert.Equal(x, shake.localPosition.x);
+		Do("drag 500 360 700 360");
+		Assert.True(shake.localPosition.x > x);
 	}
 
 	[Fact]

@@ -58,6 +58,16 @@ public class SkillTests : GameTest
 		NoErrors();
 	}
 
+	/// <summary>A shield raised while the ship's two-second start shield is up lasts its own time.</summary>
+	[Fact]
+	public void J14_TheShieldOutlastsTheStartShield()
+	{
+		StartWith("progress i 1;tutorial i 1");
+		Do("click Level1-2", "wait 0.5", "button Button2", "wait 3");
+		Assert.True(StatsController.isShield);
+		Assert.True(PlayerController.Instance.ShieldEnabled);
+	}
+
 	[Fact]
 	public void J15_TheRageItemStartsRageForItsTime()
 	{
