@@ -312,6 +312,9 @@ static class Scenes
 				g.PlanetList.Add(cfg);
 				var world = Prefab("World" + p, null, typeof(EarthController));
 				world.transform.localPosition = new Vector3(-80, 0, 5);
+				var turn = world.GetComponent<EarthController>();
+				turn.RotationAngle = new Vector3(0, 0, 1);
+				turn.RotationSpeed = 0.5f;
 				Box(world, 10, 100);
 				g.PlanetPrefabs.Add(world);
 				g.AlienAvatars.Add(Prefab("Alien" + p));
@@ -479,13 +482,14 @@ static class Scenes
 		Add<FPS>(fps, f => f.FPSText = Add<GUIText>(Obj("FPSText", fps)));
 
 		// the small moving and hover effects of the map
-		Add<Rotation>(Obj("Sun", levels, 70, -40, 20), r => { r.RotationAngle = new Vector3(0, 0, 1); r.RotationSpeed = 1; });
+		Add<Rotation>(Obj("Sun", levels, 70, -40, 20), r => { r.RotationAngle = new Vector3(0, 0, 1); r.RotationSpeed = 0.5f; });
 		Add<DrunkEffect>(Obj("DrunkSign", levels, 0, 45, 0));
 		Add<HelloMan>(Panel("HelloMan", null));
 		Add<TweenTo>(Panel("Popup", null));
 		var about = Obj("AboutButton", levels, 80, -45, -5);
 		Box(about, 8, 8);
-		Add<SpriteButton>(about, b => { b.Scale = new Vector3(1.2f, 1.2f, 1.2f); b.TimeToScale = 0.3f; b.Target = aboutGame; b.Message = "About"; });
+		Add<SpriteButton>(about, b => { b.Scale = new Vector3(1.2f, 1.2f, 1.2f); b.TimeToScale = 0.3f; b.Target = aboutGame; b.Message = "About";
+			b.ScaleTarget = true; b.AnimationTarget = Obj("AboutIcon", levels, 80, -45, -5); });
 	}
 
 	static SkillBar Bar5(string name, GameObject parent)

@@ -28,10 +28,8 @@ public class EarthController : MonoBehaviour
     {
         if (rotate)
         {
-            // Multiplies the angle by RotationSpeed every step, so the spin rate grows or shrinks
-            // geometrically unless RotationSpeed is 1.
-            RotationAngle.Set(RotationSpeed * RotationAngle.x, RotationSpeed * RotationAngle.y, RotationSpeed * RotationAngle.z);
-            T.Rotate(RotationAngle);
+            // Turns by RotationAngle scaled by RotationSpeed every step, at a steady rate.
+            T.Rotate(RotationSpeed * RotationAngle);
         }
     }
 

@@ -421,10 +421,10 @@ public class Enemy : MonoBehaviour
         // While time is stopped the tick is skipped but the repeat keeps running.
         if (GameController.StopTime)
             return;
-        // steal_count is never increased here, so the drain stops only when the planet is dead or
-        // protected.
+        // A ship drains the planet ten times at most, and stops early when it is dead or protected.
         if (steal_count < 10 && StatsController.EarthHP > 0 && !StatsController.isProtected())
         {
+            steal_count++;
             StatsController.AttackEarth(2f);
         }
         else
@@ -603,7 +603,7 @@ public class Enemy : MonoBehaviour
         if (!fired)
         {
             fired = true;
-            // The burn starts at once, deals damage every second and is never cancelled here;
+            // The burn starts at once and deals damage every second until Destroy cancels it;
             // fired stops a second repeat.
             InvokeRepeating("FireDamage", 0, 1);
         }
@@ -728,6 +728,8 @@ public class Enemy : MonoBehaviour
         gameObject.SetActive(false);
         CancelInvoke("Steal");
         CancelInvoke("CheckEarthPoint");
+        CancelInvoke("FireDamage");
+        CancelInvoke("DestroyEnemy");
         ObjectStorage.Instance.AddTrash(gameObject);
     }
 }

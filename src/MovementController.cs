@@ -224,8 +224,9 @@ public class MovementController : MonoBehaviour
             float offset = 0;
             if (!ShipActive)
             {
-                // While the ship is inactive it bobs by ±0.2 on x.
-                offset = Mathf.Sin(Time.time * 3.0f) * 0.2f;
+                // While the ship is inactive it bobs by ±0.2 on x: each step adds the change of the
+                // sine since the last step.
+                offset = (Mathf.Sin(Time.time * 3.0f) - Mathf.Sin((Time.time - Time.deltaTime) * 3.0f)) * 0.2f;
             }
 
             deltaPosition.y = T.position.y - prevPosition.y;

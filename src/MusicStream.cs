@@ -49,12 +49,12 @@ public class MusicStream : MonoBehaviour {
 	
 	/// <summary>
 	/// The playlist is a semicolon-separated list of file names relative to music_url; empty
-	/// entries are dropped.
+	/// entries are dropped. A failed download loads nothing.
 	/// </summary>
 	IEnumerator Load(){
 		WWW www = new WWW(music_url+"playlist.txt");
 		yield return www;
-		if(www.isDone){
+		if(www.isDone && www.error == null){
 			string track_list = www.text;
 			TrackList = track_list.Split(symbols, StringSplitOptions.RemoveEmptyEntries);
 			if(TrackList!=null){
@@ -79,7 +79,7 @@ public class MusicStream : MonoBehaviour {
 			LastTrack = randomtrack;
 			string name = TrackList[randomtrack];
 			TrackName = name.Trim();
-			if(name.Length>0){
+			if(TrackName.Length>0){
 				track_url = music_url+TrackName;
 				TrackLabel.text = "loading next track...";
 				MusicSource.Stop();
@@ -105,10 +105,12 @@ public class MusicStream : MonoBehaviour {
             TrackLabel.text = TrackName;
             MusicSource.Stop();
             MusicSource.clip = www.GetAudioClip(false, true);
-            while (!MusicSource.audio.clip.isReadyToPlay) {
+            // A failed download never becomes ready: it is not played, and checkStream moves on.
+            while (www.error == null && !MusicSource.audio.clip.isReadyToPlay) {
                 yield return new WaitForSeconds(1);
             }
-            MusicSource.Play();
+            if (www.error == null)
+                MusicSource.Play();
 			InvokeRepeating("checkStream", 30, 2);
         }
     }

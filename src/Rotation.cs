@@ -11,8 +11,7 @@ public class Rotation : MonoBehaviour {
 		T = transform;
 	}
 	void FixedUpdate () {
-		RotationAngle.Set(RotationSpeed*RotationAngle.x,RotationSpeed*RotationAngle.y,RotationSpeed*RotationAngle.z); 
 		// Turns by the scaled angle every physics step, in local space.
-		T.Rotate(RotationAngle);
+		T.Rotate(RotationSpeed*RotationAngle);
 	}
 }

@@ -13,11 +13,15 @@ public class SpriteButton : MonoBehaviour {
 	public string Message;
 	public bool ScaleTarget = false;
 	private Vector3 InitialScale = Vector3.one;
+	private Vector3 InitialTargetScale = Vector3.one;
 
 	// Use this for initialization
 	void Start () {
-		// The scale at start is the rest scale that exit and click return to.
+		// The scales at start are the rest scales that exit and click return to.
 		InitialScale = transform.localScale;
+		if (ScaleTarget) {
+			InitialTargetScale = AnimationTarget.transform.localScale;
+		}
 	}
 	
 	// Update is called once per frame
@@ -35,6 +39,9 @@ public class SpriteButton : MonoBehaviour {
 	}
 
 	void OnMouseExit() {
+		if (ScaleTarget) {
+			iTween.ScaleTo(AnimationTarget, InitialTargetScale, TimeToScale);
+		}
 		GoTweenConfig config = new GoTweenConfig();
 		config.setUpdateType(GoUpdateType.TimeScaleIndependentUpdate);
 		config.scale(InitialScale, false);
@@ -45,6 +52,9 @@ public class SpriteButton : MonoBehaviour {
 		// Target must have Message: without DontRequireReceiver, Unity logs an error when no
 		// receiver exists.
 		Target.SendMessage(Message);
+		if (ScaleTarget) {
+			iTween.ScaleTo(AnimationTarget, InitialTargetScale, TimeToScale);
+		}
 		GoTweenConfig config = new GoTweenConfig();
 		config.setUpdateType(GoUpdateType.TimeScaleIndependentUpdate);
 		config.scale(InitialScale, false);

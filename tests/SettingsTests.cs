@@ -88,6 +88,44 @@ public class SettingsTests : GameTest
 		}
 	}
 
+	/// <summary>The web radio skips what it cannot load: a missing playlist, a missing track, a blank entry.</summary>
+	[Fact]
+	public void J25_TheWebRadioSkipsWhatItCannotLoad()
+	{
+		using (var web = new TestWeb())
+		{
+			StartGame("--web", web.Address);
+			var label = MusicStream.Instance.TrackLabel;
+			var music = MusicStream.Instance.MusicSource;
+			// a playlist is loaded when the server has answered and a frame has run
+			System.Action load = () =>
+			{
+				int asked = web.Asked.Count(a => a == "/Music/playlist.txt");
+				Do("press GameController EnableStream true");
+				WaitFor(() => web.Asked.Count(a => a == "/Music/playlist.txt") > asked);
+				Thread.Sleep(200);
+				Do("wait 0.5");
+			};
+			load();
+			Do("press MusicStream Stream");
+			NoErrors();
+			web.Add("/Music/playlist.txt", "Missing.mp3;Moon Dust.mp3");
+			load();
+			Do("press MusicStream Stream");
+			WaitFor(() => label.text.EndsWith(".mp3"));
+			Assert.False(music.isPlaying);
+			web.Add("/Music/Moon Dust.mp3", "ID3");
+			for (int i = 0; i < 70 && !(label.text == "Moon Dust.mp3" && music.isPlaying); i++) { Thread.Sleep(20); Do("wait 1"); }
+			Assert.True(label.text == "Moon Dust.mp3" && music.isPlaying);
+			web.Add("/Music/playlist.txt", "Moon Dust.mp3; \n");
+			load();
+			Do("press MusicStream Stream", "press MusicStream Stream");
+			Thread.Sleep(200);
+			Do("wait 0.5");
+			Assert.DoesNotContain("/Music/", web.Asked);
+		}
+	}
+
 	[Fact]
 	public void J26_LanguageRetranslatesLabelsAndTheBar()
 	{
@@ -224,18 +262,20 @@ public class SettingsTests : GameTest
 		var sun = Find("Sun").transform.rotation;
 		var sign = Find("DrunkSign").transform.rotation;
 		Do("wait 0.5");
-		Assert.NotEqual(sun.eulerAngles.z, Find("Sun").transform.rotation.eulerAngles.z);
+		Assert.Equal(12.5f, (Find("Sun").transform.rotation.eulerAngles.z - sun.eulerAngles.z + 360) % 360, 1);
 		Assert.NotEqual(sign.eulerAngles.z, Find("DrunkSign").transform.rotation.eulerAngles.z);
 		// hover effects
 		var about = Find("AboutButton").transform;
 		Input.HostMouseMove(new Vector3(1240, 40, 0));
 		Do("wait 0.5");
 		Assert.True(about.localScale.x > 1.1f);
+		Assert.True(Find("AboutIcon").transform.localScale.x > 1.1f);
 		var level = Find("Level1-1").transform;
 		Input.HostMouseMove(Camera.main.WorldToScreenPoint(level.position));
 		Do("wait 0.5");
 		Assert.True(level.localScale.x > 1.05f);
 		Assert.Equal(1, about.localScale.x, 3);
+		Assert.Equal(1, Find("AboutIcon").transform.localScale.x, 3);
 		Do("show Popup");
 		Assert.True(Find("Popup").transform.localScale.x < 0.5f);
 		Do("wait 1.1");

@@ -37,4 +37,28 @@ public class StageTests : GameTest
 		Assert.Contains("planet 1 level 1 ", Do("click Level1-1", "wait 1", "look"));
 		NoErrors();
 	}
+
+	/// <summary>A ship that gets past drains the planet ten times at most; the planet turns steadily; the idle ship bobs in place.</summary>
+	[Fact]
+	public void J3_AThiefStealsTenTimesThePlanetTurnsAndTheIdleShipBobs()
+	{
+		StartGame();
+		Do("click Level1-1", "wait 3");
+		// a slow ship past the planet line
+		var thief = (GameObject)Object.Instantiate(GameController.Instance.EnemyStorage[0], new Vector3(-25, 0, 0), Quaternion.identity);
+		thief.GetComponent<Enemy>().Speed = 0.1f;
+		Do("wait 6");
+		Assert.Equal(StatsController.getPlanetMaxHP() - 20, StatsController.EarthHP);
+		for (int i = 0; i < 3; i++) Do("press Tutorial(Clone) Next");
+		var planet = EarthController.Instance.transform;
+		float turned = planet.rotation.eulerAngles.z;
+		Do("wait 1");
+		Assert.Equal(25, (planet.rotation.eulerAngles.z - turned + 360) % 360, 1);
+		float x = PlayerController.Instance.transform.position.x;
+		for (int i = 0; i < 40; i++)
+		{
+			Do("wait 0.05");
+			Assert.InRange(PlayerController.Instance.transform.position.x, x - 0.5f, x + 0.5f);
+		}
+	}
 }
