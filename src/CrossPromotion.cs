@@ -35,7 +35,7 @@ public class CrossPromotion : MonoBehaviour
     {
         WWW temp = new WWW(file_url);
         yield return temp;
-        if (temp.isDone)
+        if (temp.isDone && temp.error == null)
         {
             GamesFile = temp.text;
 
@@ -77,7 +77,7 @@ public class CrossPromotion : MonoBehaviour
     {
         WWW temp = new WWW(iconURL);
         yield return temp;
-        if (temp.isDone)
+        if (temp.isDone && temp.error == null)
         {
             Texture2D tex = temp.texture;
             PromoIcon.SetSprite(tex );

@@ -756,7 +756,7 @@ public class GameController : MonoBehaviour {
 					GroupPatern = ShipGroups[ShipGroups.Count-1];
 				}
 			}else{
-				int groupid = Random.Range(0,ShipGroups.Count-1);
+				int groupid = Random.Range(0,ShipGroups.Count);
 				GroupPatern = ShipGroups[groupid];
 			}
 			for (int i=0;i<GroupPatern.transform.childCount;i++){
@@ -1069,7 +1069,7 @@ public class GameController : MonoBehaviour {
 	/// Rebuilds ShipChances as running totals from the top down, so the last slot is always 100.
 	/// Each lower slot is the slot above minus that type's share from ChancesList. When ChancesList
 	/// is shorter than ShipChances, because types were removed, the lowest slots are set to 0. A
-	/// seed can never exceed 0, so those types are never picked. For example, shares 21, 26.33,
+	/// seed is never 0 or less, so those types are never picked. For example, shares 21, 26.33,
 	/// 26.33, 26.33 give 21, 47.33, 73.67, 100.
 	/// </summary>
 	public void calculateChances(){
@@ -1092,7 +1092,7 @@ public class GameController : MonoBehaviour {
 
 	/// <summary>
 	/// Picks a ship type index from the cumulative thresholds in ShipChances. It draws a seed from
-	/// 0 to 99 and starts the search at the middle slot. It steps up while the seed is above the
+	/// 1 to 100 and starts the search at the middle slot. It steps up while the seed is above the
 	/// current threshold and steps down while the seed is not above the previous one. It stops at
 	/// the first index i where ShipChances[i-1] &lt; seed &lt;= ShipChances[i]. For example, with
 	/// thresholds 25, 50, 75, 100, the search starts at index 2, and a seed of 60 returns 2 at
@@ -1102,7 +1102,7 @@ public class GameController : MonoBehaviour {
 	public int generateEnemyType()
 	{
 		int res = 0;
-		int seed = Random.Range(0,100);
+		int seed = Random.Range(1,101);
 		int statistic_count = ShipChances.Length/2;
 		bool found = false;
 		int res_count=0;

@@ -718,8 +718,9 @@ public class StatsController : MonoBehaviour {
 
         GameController.Instance.SetRageSky(true);
         // Invoke is called by method name, so renaming DisableRage breaks this. The length is
-        // RageTime times rage_bonus, e.g. 5 × 1.2 = 6 s. A pending call is not cancelled, so a
-        // repeat call still ends at the earlier timer.
+        // RageTime times rage_bonus, e.g. 5 × 1.2 = 6 s. A pending end is replaced, so a repeat
+        // call runs its full time.
+        CancelInvoke("DisableRage");
         Invoke("DisableRage", RageTime*PlayerController.rage_bonus);
 
         PlayerController.setRageMode(true);

@@ -228,7 +228,6 @@ public class TurrelPlace : MonoBehaviour {
 			// next dot.
 			PriceButton.SetActive(false);
 			StatsController.turret_upgrades++;
-			SoundController.Instance.UpgradeSound();
 		}
 			ShowUpgradePoints();
 	}
