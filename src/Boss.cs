@@ -170,12 +170,12 @@ public class Boss : MonoBehaviour
       } else {
         Health -= damage;
       }
-      float num = (float)Health / (float)MaxHealth;
-      Interface.Instance.SetBossHP (num);
+      float health_share = (float)Health / MaxHealth;
+      Interface.Instance.SetBossHP (health_share);
       if (Health > 0) {
         // Health is split into CrashParts.Count + 1 bands. With 5 parts the step is 0.2, so parts
         // break at 80%, 60%, 40% and 20% health.
-        float damageStep = 1f / (float)(CrashParts.Count + 1);
+        float damageStep = 1f / (CrashParts.Count + 1);
         // At most CrashParts.Count - 1 parts break while alive; the last index is kept for the
         // death explosion.
         if (demagelevel + 1 < CrashParts.Count) {
@@ -183,39 +183,39 @@ public class Boss : MonoBehaviour
           // Only one level advances per hit, even when a single hit crosses several thresholds.
           if (demagelevel == 3)
           {
-            if (num <= 1f - damageStep * 4f)
+            if (health_share <= 1f - damageStep * 4f)
             {
-              var break_ship = CrashParts [demagelevel] as GameObject;
-              break_ship.SetActive (false);
+              var part = CrashParts [demagelevel];
+              part.SetActive (false);
               ExplosePart (ExplosionParts [demagelevel]);
               demagelevel = 4;
             }
           }
           else if (demagelevel == 2)
           {
-            if (num <= 1f - damageStep * 3f)
+            if (health_share <= 1f - damageStep * 3f)
             {
-              var transform = CrashParts [demagelevel];
-              transform.SetActive (false);
+              var part = CrashParts [demagelevel];
+              part.SetActive (false);
               ExplosePart (ExplosionParts [demagelevel]);
               demagelevel = 3;
             }
           }
           else if (demagelevel == 0)
           {
-            if (num <= 1f - damageStep)
+            if (health_share <= 1f - damageStep)
             {
-              var element = CrashParts [demagelevel];
-              element.SetActive (false);
+              var part = CrashParts [demagelevel];
+              part.SetActive (false);
               ExplosePart (ExplosionParts [demagelevel]);
               demagelevel = 1;
             }
           }
           else if (demagelevel == 1) {
-            if (num <= 1f - damageStep * 2f)
+            if (health_share <= 1f - damageStep * 2f)
             {
-              var ship_part = CrashParts [demagelevel];
-              ship_part.SetActive (false);
+              var part = CrashParts [demagelevel];
+              part.SetActive (false);
               ExplosePart (ExplosionParts [demagelevel]);
               demagelevel = 2;
             }
@@ -233,7 +233,7 @@ public class Boss : MonoBehaviour
           ring.transform.parent = T;
           // Dividing by the boss scale keeps the ring's world size near 70 whatever the boss is
           // scaled to, because the ring is parented to the boss.
-          ring.GetComponent<Effect> ().setScale (70.0f / (float)T.localScale.x, 2.0f);
+          ring.GetComponent<Effect> ().setScale (70.0f / T.localScale.x, 2.0f);
           last_effect_time = Time.time;
           if (GameController.HexagonEnabled) {
             var screen_pos = Camera.main.WorldToScreenPoint (T.position);
@@ -274,9 +274,9 @@ public class Boss : MonoBehaviour
   private void showDamage() {
     // Maps world position to viewport coordinates for the GUIText, assuming a playfield of about
     // 170 by 110 units centred on the origin.
-    Vector3 posToCreate = new Vector3(T.position.x/170.0f + 0.5f,(float)(T.position.y/110.0f) + 0.51f,0);
+    Vector3 posToCreate = new Vector3(T.position.x/170.0f + 0.5f,T.position.y/110.0f + 0.51f,0);
     var dmg = (GameObject)Instantiate (damagetext, posToCreate, Quaternion.identity);
-    dmg.guiText.text = string.Empty + SumDamage;
+    dmg.guiText.text = SumDamage.ToString();
     dmg.GetComponent<SmoothMove>().setTarget(new Vector3(posToCreate.x, 1.8f, 0.0f));
     if (!critical) {
       dmg.GetComponent<GUIText>().color = colorNormal;
@@ -308,7 +308,7 @@ public class Boss : MonoBehaviour
     float y = T.position.y + Direction.y;
     _target.Set(x, y, T.position.z);
     // Smaller Speed gives a longer iTween time, so movement toward the target is slower.
-    iTween.MoveUpdate(base.gameObject, this._target, 1f / Speed);
+    iTween.MoveUpdate(gameObject, this._target, 1f / Speed);
   }
 
   private void OnTriggerEnter(Collider col)
@@ -325,10 +325,10 @@ public class Boss : MonoBehaviour
     }
     else if (col.tag == "bomb")
     {
-      Missile component = col.GetComponent<Missile>();
-      if (component.TypeOfMissile == MissileType.player)
+      Missile missile = col.GetComponent<Missile>();
+      if (missile.TypeOfMissile == MissileType.player)
       {
-        this.DemageEnemy(col.transform.position, (int)((float)StatsController.missilePower * PlayerController.missile_bonus_power));
+        this.DemageEnemy(col.transform.position, (int)(StatsController.missilePower * PlayerController.missile_bonus_power));
         // Set after DemageEnemy, so it only affects the colour of a popup still pending.
         this.critical = true;
         Destroy(col.gameObject);

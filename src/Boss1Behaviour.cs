@@ -54,16 +54,15 @@ public class Boss1Behaviour : MonoBehaviour
     {
         Vector3 position = new Vector3(transform.position.x, transform.position.y, 0);
         var bomb = ObjectStorage.Instance.GetObject("boss_missile");
-        var bullet2 = (GameObject)Instantiate(bomb, position, transform.localRotation);
-        bullet2.transform.parent = Interface.Instance.GameScreen.transform;
-        GameController.Instance.AddExplosion(bullet2);
-        Missile component = bullet2.GetComponent<Missile>();
+        var shot = (GameObject)Instantiate(bomb, position, transform.localRotation);
+        shot.transform.parent = Interface.Instance.GameScreen.transform;
+        GameController.Instance.AddExplosion(shot);
+        Missile missile = shot.GetComponent<Missile>();
         // The direction point is 50 units left of the boss; the missile also receives the player
         // as its target.
-        Vector3 vector = new Vector3(-1f, 0f, 0f) * 50f;
-        vector = new Vector3(transform.position.x + vector.x, transform.position.y + vector.y, 0f);
-        component.SetTarget(PlayerController.Instance.gameObject);
-        component.SetDirection(vector);
+        Vector3 direction = new Vector3(transform.position.x - 50f, transform.position.y, 0f);
+        missile.SetTarget(PlayerController.Instance.gameObject);
+        missile.SetDirection(direction);
     }
 
     /// <summary>

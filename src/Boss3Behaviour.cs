@@ -59,14 +59,13 @@ public class Boss3Behaviour : MonoBehaviour
         {
             Vector3 position = new Vector3 (transform.position.x, transform.position.y, 0f);
             var bomb = ObjectStorage.Instance.GetObject ("BossMine");
-            var bullet2 = (GameObject)Instantiate (bomb, position, transform.localRotation);
-            bullet2.transform.parent = Interface.Instance.GameScreen.transform;
-            GameController.Instance.AddExplosion(bullet2);
-            Missile component = bullet2.GetComponent<Missile> ();
-            Vector3 vector = new Vector3 (-1f, 0f, 0f) * 50f;
-            vector = new Vector3 (transform.position.x + vector.x, transform.position.y + vector.y, 0f);
-            component.SetTarget (PlayerController.Instance.gameObject);
-            component.SetDirection (vector);
+            var shot = (GameObject)Instantiate (bomb, position, transform.localRotation);
+            shot.transform.parent = Interface.Instance.GameScreen.transform;
+            GameController.Instance.AddExplosion(shot);
+            Missile missile = shot.GetComponent<Missile> ();
+            Vector3 direction = new Vector3 (transform.position.x - 50f, transform.position.y, 0f);
+            missile.SetTarget (PlayerController.Instance.gameObject);
+            missile.SetDirection (direction);
         }
     }
 

@@ -106,16 +106,15 @@ public class Boss6Behaviour : MonoBehaviour
 
     private void Fire(int i)
     {
-        Vector3 position = base.transform.position;
-        var boss_lazer = (GameObject)Instantiate (Lazer, position, base.transform.localRotation);
+        Vector3 position = transform.position;
+        var boss_lazer = (GameObject)Instantiate (Lazer, position, transform.localRotation);
         // Parented to the boss so the beam follows its movement.
-        boss_lazer.transform.parent = base.gameObject.transform;
+        boss_lazer.transform.parent = transform;
         boss_lazer.transform.localPosition = LazerPositions [i];
-        Bullet component = boss_lazer.GetComponent<Bullet> ();
+        Bullet beam = boss_lazer.GetComponent<Bullet> ();
         // Aims 200 units left of the boss at the beam's own height, so the shot goes straight
         // left.
-        Vector3 target = new Vector3 (-200f, boss_lazer.transform.position.y, 0f);
-        target = new Vector3 (base.transform.position.x + target.x, target.y, 0f);
-        component.setTarget (target);
+        Vector3 target = new Vector3 (transform.position.x - 200f, boss_lazer.transform.position.y, 0f);
+        beam.setTarget (target);
     }
 }
