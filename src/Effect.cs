@@ -41,7 +41,7 @@ public class Effect : MonoBehaviour
         smoothSpeed = speed * 0.1f;
         smooth = 0f;
         // Starts at zero X and Y scale, so the effect is invisible until setScale is called.
-        base.transform.localScale = scaleVector;
+        transform.localScale = scaleVector;
     }
 
     private void FixedUpdate()

@@ -10,7 +10,7 @@ public class IceZone : MonoBehaviour
 		if (!this.permanent)
 		{
 			// Non-permanent zones destroy themselves after that delay.
-			base.Invoke("Hide", this.freezetime);
+			Invoke("Hide", this.freezetime);
 		}
 	}
 
@@ -24,37 +24,37 @@ public class IceZone : MonoBehaviour
 	public void setLevel(int l)
 	{
 		this.level = l;
-		float num = 50f;
+		float scale = 50f;
 		if (this.level == -1)
 		{
-			num = 30f;
+			scale = 30f;
 		}
 		else if (this.level == 0)
 		{
-			num = 50f;
+			scale = 50f;
 		}
 		else if (this.level == 1)
 		{
-			num = 60f;
+			scale = 60f;
 		}
 		else if (this.level == 2)
 		{
-			num = 70f;
+			scale = 70f;
 		}
 		else if (this.level == 3)
 		{
-			num = 80f;
+			scale = 80f;
 		}
 		else if (this.level == 4)
 		{
-			num = 90f;
+			scale = 90f;
 		}
 		// Only zones tagged "hell" get damage; others keep 0.
-		if (base.gameObject.tag == "hell")
+		if (gameObject.tag == "hell")
 		{
 			this.Damage = StatsController.Instance.getFireDamage(this.level);
 		}
-		base.transform.localScale = new Vector3(num, num, num);
+		transform.localScale = new Vector3(scale, scale, scale);
 	}
 
 	public float getDamage()
@@ -68,32 +68,32 @@ public class IceZone : MonoBehaviour
 	/// </summary>
 	public float getTime()
 	{
-		float num = 2f;
+		float time = 2f;
 		if (this.level == 1)
 		{
-			num = 3f;
+			time = 3f;
 		}
 		else if (this.level == 2)
 		{
-			num = 4f;
+			time = 4f;
 		}
 		else if (this.level == 3)
 		{
-			num = 5f;
+			time = 5f;
 		}
 		else if (this.level == 4)
 		{
-			num = 6f;
+			time = 6f;
 		}
 		else if (this.level == 5)
 		{
-			num = 7f;
+			time = 7f;
 		}
-		if (base.gameObject.tag == "freeze")
+		if (gameObject.tag == "freeze")
 		{
-			num *= StatsController.IceTurretPower;
+			time *= StatsController.IceTurretPower;
 		}
-		return num;
+		return time;
 	}
 
 	public float getZoneTime()
@@ -103,7 +103,7 @@ public class IceZone : MonoBehaviour
 
 	public void Hide()
 	{
-		UnityEngine.Object.Destroy(base.gameObject);
+		Destroy(gameObject);
 	}
 
 	private int level;

@@ -7,16 +7,16 @@ public class Ingridient : MonoBehaviour
 	/// </summary>
 	public void setEmpty()
 	{
-		UISprite componentInChildren = base.GetComponentInChildren<UISprite>();
-		componentInChildren.spriteName = this.icon_type;
-		componentInChildren.color = this.Locked;
+		UISprite icon = GetComponentInChildren<UISprite>();
+		icon.spriteName = this.icon_type;
+		icon.color = this.Locked;
 	}
 
 	public void setOpened()
 	{
-		UISprite componentInChildren = base.GetComponentInChildren<UISprite>();
-		componentInChildren.spriteName = this.icon_type;
-		componentInChildren.color = this.Unlocked;
+		UISprite icon = GetComponentInChildren<UISprite>();
+		icon.spriteName = this.icon_type;
+		icon.color = this.Unlocked;
 	}
 
 	/// <summary>
