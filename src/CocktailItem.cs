@@ -13,7 +13,7 @@ public class CocktailItem : MonoBehaviour {
 	/// </summary>
 	public void SetCount(int count){
 		if(CocktailCount != null){
-			CocktailCount.text = string.Empty + count;
+			CocktailCount.text = count.ToString();
 		}
 	}
 

@@ -56,7 +56,7 @@ public class CrossPromotion : MonoBehaviour
 
 
             // Rounding makes the first and last entries half as likely as the others.
-            int index = (int) Mathf.RoundToInt(UnityEngine.Random.value * (dictTitles.Count-1));
+            int index = Mathf.RoundToInt(UnityEngine.Random.value * (dictTitles.Count-1));
 
             LoadSprite(dictIcons[index].ToString());
             PromoIcon.SetLink(dictLinks[index].ToString());

@@ -218,7 +218,7 @@ public class Enemy : MonoBehaviour
             Health -= damage;
 
             //Шкала здоровья
-            float fillAmount = (float)Health / (float)MaxHealth;
+            float fillAmount = (float)Health / MaxHealth;
             HPBar.fillAmount = fillAmount;
 
             //Перебирание цвета при изменении здоровья
@@ -370,7 +370,7 @@ public class Enemy : MonoBehaviour
         // offsets put x = 0 near mid-screen.
         Vector3 pos = new Vector3(T.position.x / 170 + 0.5f, T.position.y / 110 + 0.51f, 0);
         GameObject obj = (GameObject)Instantiate(damagetext, pos, Quaternion.identity);
-        obj.guiText.text = string.Empty + SumDamage;
+        obj.guiText.text = SumDamage.ToString();
         // The number floats up to y 1.2, above the top of the viewport.
         obj.GetComponent<SmoothMove>().setTarget(new Vector3(pos.x, 1.2f, 0));
         if (!critical)
@@ -388,7 +388,7 @@ public class Enemy : MonoBehaviour
     {
         Vector3 pos = new Vector3(T.position.x / 170 + 0.5f, T.position.y / 110 + 0.51f, 0);
         GameObject obj = (GameObject)Instantiate(damagetext, pos, Quaternion.identity);
-        obj.guiText.text = string.Empty + gold;
+        obj.guiText.text = gold.ToString();
         obj.GetComponent<SmoothMove>().setTarget(new Vector3(pos.x, 1.2f, 0));
         obj.GetComponent<GUIText>().color = Color.yellow;
 

@@ -699,10 +699,7 @@ public class GameController : MonoBehaviour {
 	/// depends only on the seconds since start_time.
 	/// </summary>
 	public int getResult(){
-		int k = EnemyKilled;
-		int n = EnemyCount;
-		float q = ((float)k/(float)n);
-		float res = q;
+		float res = (float)EnemyKilled/EnemyCount;
 		int r = 0;
 		if(res >= 0.95){
 			r = 5;
@@ -770,7 +767,7 @@ public class GameController : MonoBehaviour {
 					enemy = EnemyStorage[ShipType-1];
 				}else{
 					int r_index = generateEnemyType();
-					enemy = EnemyStorage[(int)(r_index)];
+					enemy = EnemyStorage[r_index];
 				}
 				Vector3 pos = e.transform.position;
 				pos.z = 0f;

@@ -51,10 +51,10 @@ public class Inventory : MonoBehaviour {
 		Container.CleanAll();
 		Load();
 		Container.OnLoad();
-		bool flag = CraftedList.Count>0? true:false;
-		Description.gameObject.SetActive(flag);
-		CocktailName.gameObject.SetActive(flag);
-		DrinkButton.SetActive(flag);
+		bool has_cocktails = CraftedList.Count>0;
+		Description.gameObject.SetActive(has_cocktails);
+		CocktailName.gameObject.SetActive(has_cocktails);
+		DrinkButton.SetActive(has_cocktails);
 	}
 	
 	public void HideAll(){

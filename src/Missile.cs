@@ -120,7 +120,7 @@ public class Missile : MonoBehaviour
 
         if (Target != null && Target.activeInHierarchy)
         {
-            Vector2 float2;
+            Vector2 blended;
             Vector3 direction;
             Vector3 _move;
 
@@ -148,14 +148,14 @@ public class Missile : MonoBehaviour
             }
             else
             {
-                float2 = Direction;
+                blended = Direction;
                 direction = Direction;
             }
 
             // Steering blends from the launch Direction toward the target over about 1/3 s. For
             // example, at 0.1 s the time is 0.3, so the blend is 30% of the way to the target.
             float time = (Time.time - _creationTime) * 3;
-            float2 = Vector3.Lerp(Direction, _move, time);
+            blended = Vector3.Lerp(Direction, _move, time);
 
             if (time > 1)
             {
@@ -173,15 +173,15 @@ public class Missile : MonoBehaviour
             {
                 // While the blend is still running, the missile heads along the blended vector,
                 // doubled, rather than at the target itself.
-                direction = float2 * 2.0f;
+                direction = blended * 2.0f;
             }
 
 
             // Vector2.Angle gives 0..180 degrees, so the sign is taken from y to get a full
             // heading between -180 and 180.
-            float ret = Vector2.Angle(Vector2.right, float2);
-            if (float2.y < 0)
-                ret = -ret;
+            float heading = Vector2.Angle(Vector2.right, blended);
+            if (blended.y < 0)
+                heading = -heading;
 
             _acceleration = _acceleration * 0.7f;
             if (TypeOfMissile == MissileType.player)
@@ -199,7 +199,7 @@ public class Missile : MonoBehaviour
             // Mines ignore their heading and just spin 2 degrees per step.
             rotation += 2f;
 
-            Angle.z = ret;
+            Angle.z = heading;
             Angle2.z = rotation;
 
             if(TypeOfMissile!=MissileType.mine)
