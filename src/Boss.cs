@@ -244,8 +244,8 @@ public class Boss : MonoBehaviour
         var boom = (GameObject)Instantiate(Explosion, T.position, Quaternion.identity);
         GameController.Instance.AddExplosion(boom);
         ExplosePart(ExplosionParts[demagelevel]);
-        var boom2 = (GameObject)Instantiate(RingEffect, T.position, Quaternion.identity);
-        boom2.GetComponent<Effect>().setScale(100.0f, 2.0f);
+        var ring = (GameObject)Instantiate(RingEffect, T.position, Quaternion.identity);
+        ring.GetComponent<Effect>().setScale(100.0f, 2.0f);
         // Stops any Bomb invoke scheduled on this component before removal.
         CancelInvoke("Bomb");
         GameController.Instance.RemoveEnemy(gameObject);

@@ -59,13 +59,13 @@ public class Boss4Behaviour : MonoBehaviour
     }
 
     void SpawnShip() {
-        var get = GameController.Instance.GetShip(4);
-        if (get != null)
+        var escort = GameController.Instance.GetShip(4);
+        if (escort != null)
         {
-            Vector3 spawn_position = this.transform.position;
+            Vector3 spawn_position = transform.position;
             // Escorts appear 20 units left of the boss.
             spawn_position.x -= 20.0f;
-            var spawn =  (GameObject)Instantiate (get, spawn_position, get.transform.localRotation);
+            var spawn =  (GameObject)Instantiate (escort, spawn_position, escort.transform.localRotation);
             spawn.transform.parent = Interface.Instance.GameScreen.transform;
             GameController.Instance.AddEnemy(spawn);
         }

@@ -40,14 +40,14 @@ public class EarthController : MonoBehaviour
         {
             // In survival mode no collapse object is made, which is why Clean skips it then too.
             if (!StatsController.Survival) {
-                var object_to_get = ObjectStorage.Instance.GetObject("Collapse");
-                last_explosion = (GameObject)Instantiate(object_to_get, T.position, Quaternion.identity);
+                var collapse_prefab = ObjectStorage.Instance.GetObject("Collapse");
+                last_explosion = (GameObject)Instantiate(collapse_prefab, T.position, Quaternion.identity);
                 last_explosion.transform.parent = Interface.Instance.GameScreen.transform;
             }
             SoundController.Instance.CollapseSound();
 
-            var object_to_get2 = ObjectStorage.Instance.GetObject("RingEffect");
-            var expl = (GameObject)Instantiate(object_to_get2, T.position, Quaternion.identity);
+            var ring_prefab = ObjectStorage.Instance.GetObject("RingEffect");
+            var expl = (GameObject)Instantiate(ring_prefab, T.position, Quaternion.identity);
             expl.GetComponent<Effect>().setScale(150.0f, 3.0f);
             if (this.Fragments != null)
             {

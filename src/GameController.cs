@@ -251,8 +251,8 @@ public class GameController : MonoBehaviour {
 
 	public void Revive(){
 		isDeathAnim = false;
-		GameObject efffect = ObjectStorage.Instance.GetObject("HealEffect");
-		Instantiate(efffect, new Vector3(0f,-54f,0f), Quaternion.identity);
+		GameObject effect = ObjectStorage.Instance.GetObject("HealEffect");
+		Instantiate(effect, new Vector3(0f,-54f,0f), Quaternion.identity);
 		Interface.Instance.ShowBlackPlane(false,0f);
 		StatsController.Instance.HealPlayer();
 		StatsController.Instance.RestorePlanet();
