@@ -9,7 +9,7 @@ public class BetweenStagesTests : GameTest
 	static string Label(string name) { return Host.Find(name).GetComponent<UILabel>().text; }
 
 	[Fact]
-	public void J17_ShopUpgradesCostBlueCrystalsUpToLevelFive()
+	public void ShopUpgradesCostBlueCrystalsUpToLevelFive()
 	{
 		StartWith("BlueCrystals i 40000");
 		Do("hide LevelsScreen", "show ShopScreen");
@@ -31,7 +31,7 @@ public class BetweenStagesTests : GameTest
 	}
 
 	[Fact]
-	public void J18_ShipsAreBrowsedBoughtWithRedCrystalsAndRidden()
+	public void ShipsAreBrowsedBoughtWithRedCrystalsAndRidden()
 	{
 		StartWith("");
 		Do("hide LevelsScreen", "show ShopScreen");
@@ -53,7 +53,7 @@ public class BetweenStagesTests : GameTest
 	}
 
 	[Fact]
-	public void J19_BarUnlocksMixesAndDrinksACocktailForTheNextStage()
+	public void BarUnlocksMixesAndDrinksACocktailForTheNextStage()
 	{
 		StartWith("BlueCrystals i 7000;Ingridient5 i 1");
 		Do("hide LevelsScreen", "show BarScreen", "press BarController Load");
@@ -77,7 +77,7 @@ public class BetweenStagesTests : GameTest
 	}
 
 	[Fact]
-	public void J20_AShakeFromTheInventoryWorksAtOnce()
+	public void AShakeFromTheInventoryWorksAtOnce()
 	{
 		StartWith("Shake2 i 1;Recipe2 i 1;Shake3 i 1;Recipe3 i 1");
 		Do("click Level1-1", "wait 1", "press Interface ShowInventory true");
@@ -93,7 +93,7 @@ public class BetweenStagesTests : GameTest
 
 	/// <summary>On a touch screen a swipe that begins outside the shakes does not move them; one on them does.</summary>
 	[Fact]
-	public void J20_OnATouchScreenOnlyASwipeOnTheShakesMovesThem()
+	public void OnATouchScreenOnlyASwipeOnTheShakesMovesThem()
 	{
 		StartWith("Shake2 i 1;Recipe2 i 1;Shake3 i 1;Recipe3 i 1", "--mobile");
 		Do("click Level1-1", "wait 1", "press Interface ShowInventory true");
@@ -106,7 +106,7 @@ public class BetweenStagesTests : GameTest
 	}
 
 	[Fact]
-	public void J21_FreeTreasureThenAThirtySecondWait()
+	public void FreeTreasureThenAThirtySecondWait()
 	{
 		StartWith("");
 		Do("hide LevelsScreen", "show ShopScreen", "press ShopController EarnReward");
@@ -125,7 +125,7 @@ public class BetweenStagesTests : GameTest
 	}
 
 	[Fact]
-	public void J22_CrystalChestsAreNotPaidHere()
+	public void CrystalChestsAreNotPaidHere()
 	{
 		StartWith("", "--mobile");
 		Do("hide LevelsScreen", "show ShopScreen", "press ShopController BuyTreasure2");
@@ -139,7 +139,7 @@ public class BetweenStagesTests : GameTest
 	}
 
 	[Fact]
-	public void J23_TenRedCrystalsBuyAThousandBlue()
+	public void TenRedCrystalsBuyAThousandBlue()
 	{
 		StartWith("RedCrystals i 15");
 		Do("press StatsController ExchangeCrystals");

@@ -11,7 +11,7 @@ public class BossTests : GameTest
 
 	/// <summary>Each boss shows its own attack, breaks apart as it is shot and pays 500 x its id when it dies.</summary>
 	[Fact]
-	public void J6_EveryBossAttacksInItsOwnWayBreaksAndPays()
+	public void EveryBossAttacksInItsOwnWayBreaksAndPays()
 	{
 		for (int id = 1; id <= 6; id++)
 		{
@@ -57,7 +57,7 @@ public class BossTests : GameTest
 
 	/// <summary>A double shot's two hits land together: the boss loses what its damage number shows.</summary>
 	[Fact]
-	public void J6_EveryHitOnTheBossCounts()
+	public void EveryHitOnTheBossCounts()
 	{
 		StartWith("Damage i 2");
 		Do("press LevelMenu Boss 1", "wait 8");

@@ -3,8 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The four plain slips of the first commit, each seen to give a wrong result.</summary>
-public class SlipTests : GameTest
+/// <summary>Faults once seen to give a wrong result, each checked where it showed.</summary>
+public class FaultTests : GameTest
 {
 	[Fact]
 	public void TweenScriptMovesItsObjectToTheTarget()

@@ -17,7 +17,7 @@ public class SettingsTests : GameTest
 	static string Label(string name) { return Host.Find(name).GetComponent<UILabel>().text; }
 
 	[Fact]
-	public void J24_OptionsSwitchFireSoundMusicVolumeLaserAndQuality()
+	public void OptionsSwitchFireSoundMusicVolumeLaserAndQuality()
 	{
 		string save = Save("");
 		StartGame("--prefs", save);
@@ -66,7 +66,7 @@ public class SettingsTests : GameTest
 	}
 
 	[Fact]
-	public void J25_MusicAndTheWebRadio()
+	public void MusicAndTheWebRadio()
 	{
 		using (var web = new TestWeb())
 		{
@@ -90,7 +90,7 @@ public class SettingsTests : GameTest
 
 	/// <summary>The web radio skips what it cannot load: a missing playlist, a missing track, a blank entry.</summary>
 	[Fact]
-	public void J25_TheWebRadioSkipsWhatItCannotLoad()
+	public void TheWebRadioSkipsWhatItCannotLoad()
 	{
 		using (var web = new TestWeb())
 		{
@@ -127,7 +127,7 @@ public class SettingsTests : GameTest
 	}
 
 	[Fact]
-	public void J26_LanguageRetranslatesLabelsAndTheBar()
+	public void LanguageRetranslatesLabelsAndTheBar()
 	{
 		StartGame();
 		Assert.Equal("New Game", Label("PlayLabel"));
@@ -142,7 +142,7 @@ public class SettingsTests : GameTest
 	}
 
 	[Fact]
-	public void J27_LeaderboardPutsTheBestScoreInItsPlaceAndScrolls()
+	public void LeaderboardPutsTheBestScoreInItsPlaceAndScrolls()
 	{
 		StartWith("BestScore i 30000");
 		Do("show LeaderScreen", "wait 0.1");
@@ -160,7 +160,7 @@ public class SettingsTests : GameTest
 	}
 
 	[Fact]
-	public void J28_UnlocksAreReportedToSocial()
+	public void UnlocksAreReportedToSocial()
 	{
 		StartGame();
 		Do("hide LevelsScreen", "show ShopScreen", "drag 700 400 500 400", "press Shop Buy");
@@ -168,7 +168,7 @@ public class SettingsTests : GameTest
 	}
 
 	[Fact]
-	public void J29_CrossPromotionLoadsFromTheWebAndOpensItsLink()
+	public void CrossPromotionLoadsFromTheWebAndOpensItsLink()
 	{
 		using (var web = new TestWeb())
 		{
@@ -187,7 +187,7 @@ public class SettingsTests : GameTest
 	}
 
 	[Fact]
-	public void J30_AboutOpensTheBlog()
+	public void AboutOpensTheBlog()
 	{
 		StartGame();
 		Do("click AboutButton");
@@ -195,7 +195,7 @@ public class SettingsTests : GameTest
 	}
 
 	[Fact]
-	public void J31_HintsForHeartCrystalsBuildAndTheCat()
+	public void HintsForHeartCrystalsBuildAndTheCat()
 	{
 		StartWith("progress i 1");
 		Do("click Level1-2", "wait 3");
@@ -220,7 +220,7 @@ public class SettingsTests : GameTest
 	}
 
 	[Fact]
-	public void J32_HexagonMatrixPerPlanetWithWavesOnExplosions()
+	public void HexagonMatrixPerPlanetWithWavesOnExplosions()
 	{
 		StartWith("progress i 4");
 		Do("click Level2-1", "wait 1");
@@ -236,7 +236,7 @@ public class SettingsTests : GameTest
 	}
 
 	[Fact]
-	public void J33_ScreenViewsAndEventsReachAnalytics()
+	public void ScreenViewsAndEventsReachAnalytics()
 	{
 		StartGame();
 		Do("click Level1-1", "wait 1", "hide GameScreen", "show ShopScreen");
@@ -251,7 +251,7 @@ public class SettingsTests : GameTest
 	}
 
 	[Fact]
-	public void J34_CreditsFpsAndTheSmallEffects()
+	public void CreditsFpsAndTheSmallEffects()
 	{
 		StartGame();
 		Do("show Credits", "wait 7.1");
@@ -291,7 +291,7 @@ public class SettingsTests : GameTest
 	}
 
 	[Fact]
-	public void J35_ExplosionTestScene()
+	public void ExplosionTestScene()
 	{
 		Start("--scene", "2");
 		Do("wait 0.1", "tap 640 400", "tap 300 200");

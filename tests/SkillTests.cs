@@ -17,7 +17,7 @@ public class SkillTests : GameTest
 	}
 
 	[Fact]
-	public void J14_SkillsCostEnergyAndWaitForTheirDelay()
+	public void SkillsCostEnergyAndWaitForTheirDelay()
 	{
 		StartWith("progress i 4");
 		Do("click SurvivalButton", "wait 4");
@@ -60,7 +60,7 @@ public class SkillTests : GameTest
 
 	/// <summary>A shield raised while the ship's two-second start shield is up lasts its own time.</summary>
 	[Fact]
-	public void J14_TheShieldOutlastsTheStartShield()
+	public void TheShieldOutlastsTheStartShield()
 	{
 		StartWith("progress i 1;tutorial i 1");
 		Do("click Level1-2", "wait 0.5", "button Button2", "wait 3");
@@ -69,7 +69,7 @@ public class SkillTests : GameTest
 	}
 
 	[Fact]
-	public void J15_TheRageItemStartsRageForItsTime()
+	public void TheRageItemStartsRageForItsTime()
 	{
 		FirstStage();
 		Object.Instantiate(ObjectStorage.Instance.GetObject("Item_rage"), PlayerController.Instance.transform.position, Quaternion.identity);
@@ -87,7 +87,7 @@ public class SkillTests : GameTest
 	}
 
 	[Fact]
-	public void J16_BuildModeInstallsUpgradesAndSellsTurretsThatFire()
+	public void BuildModeInstallsUpgradesAndSellsTurretsThatFire()
 	{
 		FirstStage();
 		Do("wait 1");

@@ -14,7 +14,7 @@ public class StageFlowTests : GameTest
 	}
 
 	[Fact]
-	public void J4_LootIsPickedUpAndAutoLootPullsItIn()
+	public void LootIsPickedUpAndAutoLootPullsItIn()
 	{
 		StartGame("--prefs", Save("PowerUp i 2"));
 		Do("click Level1-1", "wait 1");
@@ -31,7 +31,7 @@ public class StageFlowTests : GameTest
 	}
 
 	[Fact]
-	public void J5_AsteroidsCrossTheFieldHitTheShipAndBreakUnderFire()
+	public void AsteroidsCrossTheFieldHitTheShipAndBreakUnderFire()
 	{
 		FirstStage();
 		Do("wait 6");
@@ -61,20 +61,20 @@ public class StageFlowTests : GameTest
 	}
 
 	[Fact]
-	public void J7_To_J10_GameOverReviveWithCrystalsWithAnAdAndGiveUp()
+	public void GameOverReviveWithCrystalsWithAnAdAndGiveUp()
 	{
 		LoseFirstStage();
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal(0, StatsController.EarthHP);
 		Assert.Contains("RevivePrice: 5", Do("look"));
-		// J8: 400 red crystals on desktop; the first revive costs 5, the next 10
+		// 400 red crystals on desktop; the first revive costs 5, the next 10
 		Do("press GameController TryRevive");
 		Assert.Equal(395, StatsController.RedCrystals);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(Find("ReviveMenu").activeInHierarchy);
 		Assert.Equal(StatsController.getPlanetMaxHP(), StatsController.EarthHP);
 		Assert.Equal(10, GameController.RevivePrice);
-		// J9: the next fall is revived by watching an ad
+		// the next fall is revived by watching an ad
 		StatsController.AttackEarth(1000);
 		Do("wait 4");
 		Assert.True(Find("ReviveMenu").activeInHierarchy);
@@ -82,7 +82,7 @@ public class StageFlowTests : GameTest
 		Assert.Equal(1, GameController.ReviveWatchCount);
 		Assert.False(Find("ReviveMenu").activeInHierarchy);
 		Assert.Equal(1f, Time.timeScale);
-		// J10: the third time the player gives up
+		// the third time the player gives up
 		StatsController.AttackEarth(1000);
 		Do("wait 4", "press GameController SkipRevive");
 		string screen = Do("look");
@@ -93,7 +93,7 @@ public class StageFlowTests : GameTest
 	}
 
 	[Fact]
-	public void J8_TooFewRedCrystalsReviveNothing()
+	public void TooFewRedCrystalsReviveNothing()
 	{
 		LoseFirstStage();
 		StatsController.Instance.SpendRedCrystals(StatsController.RedCrystals - 3);
@@ -104,7 +104,7 @@ public class StageFlowTests : GameTest
 	}
 
 	[Fact]
-	public void J11_PauseResumeReplayAndBackToTheMap()
+	public void PauseResumeReplayAndBackToTheMap()
 	{
 		FirstStage();
 		Do("wait 6");
@@ -128,7 +128,7 @@ public class StageFlowTests : GameTest
 	}
 
 	[Fact]
-	public void J12_SurvivalRunsEndlessWavesAndKeepsTheRecord()
+	public void SurvivalRunsEndlessWavesAndKeepsTheRecord()
 	{
 		StartGame("--prefs", Save("progress i 3"));
 		Assert.False(Find("SurvivalButton").activeInHierarchy);
@@ -145,7 +145,7 @@ public class StageFlowTests : GameTest
 	}
 
 	[Fact]
-	public void J13_TheFirstStageTeachesThreeTipsBeforeControlsOpen()
+	public void TheFirstStageTeachesThreeTipsBeforeControlsOpen()
 	{
 		StartGame();
 		Do("click Level1-1", "wait 2");

@@ -5,7 +5,7 @@ using Xunit;
 public class StageTests : GameTest
 {
 	[Fact]
-	public void J2_LevelMapIsDrawnFromTheSave()
+	public void LevelMapIsDrawnFromTheSave()
 	{
 		StartWith("progress i 5;BlueCrystals i 700");
 		Assert.Equal(700, StatsController.BlueCrystals);
@@ -21,7 +21,7 @@ public class StageTests : GameTest
 	}
 
 	[Fact]
-	public void J3_PlayingTheFirstStageToItsResult()
+	public void PlayingTheFirstStageToItsResult()
 	{
 		FirstStage();
 		Assert.Contains("wave 1 !", Do("wait 3", "look"));
@@ -40,7 +40,7 @@ public class StageTests : GameTest
 
 	/// <summary>A ship that gets past drains the planet ten times at most; the planet turns steadily; the idle ship bobs in place.</summary>
 	[Fact]
-	public void J3_AThiefStealsTenTimesThePlanetTurnsAndTheIdleShipBobs()
+	public void AThiefStealsTenTimesThePlanetTurnsAndTheIdleShipBobs()
 	{
 		StartGame();
 		Do("click Level1-1", "wait 3");

@@ -5,7 +5,7 @@ using Xunit;
 public class StartTests : GameTest
 {
 	[Fact]
-	public void J1_LoadingScreenShowsATipAndLoadsTheGame()
+	public void LoadingScreenShowsATipAndLoadsTheGame()
 	{
 		Start("--language", "Russian");
 		Assert.Equal(Translation.Language.Russian, Translation.UserLanguage);
