@@ -1188,7 +1188,7 @@ public class GameController : MonoBehaviour {
 		GameObject target = null;
 		
 		foreach (var o in ShipList) {
-			float r = Vector2.Distance((Vector2)pos, (Vector2)o.transform.position);
+			float r = Vector2.Distance(pos, o.transform.position);
 			// range == 0 marks that nothing has been picked yet, so the first ship is always
 			// taken. Using <= means a later ship at an equal distance wins.
 			if(r <= range || range == 0f){
@@ -1205,7 +1205,7 @@ public class GameController : MonoBehaviour {
 		
 		foreach (var o in ShipList) {
 			if(o.GetInstanceID() != id){
-				float r = Vector2.Distance((Vector2)pos, (Vector2)o.transform.position);
+				float r = Vector2.Distance(pos, o.transform.position);
 				if(r <= range || range == 0f){
 					target = o;
 					range = r;
@@ -1220,7 +1220,7 @@ public class GameController : MonoBehaviour {
 		GameObject target = null;
 		if(type == "ship"){
 			foreach (var o in ShipList) {
-				float r = Vector2.Distance((Vector2)pos, (Vector2)o.transform.position);
+				float r = Vector2.Distance(pos, o.transform.position);
 				if(r <= range || range == 0f){
 					target = o;
 					range = r;
@@ -1228,7 +1228,7 @@ public class GameController : MonoBehaviour {
 			}
 		}else if(type == "trash"){
 			foreach (var o in AsteroidList) {
-				float r = Vector2.Distance((Vector2)pos, (Vector2)o.transform.position);
+				float r = Vector2.Distance(pos, o.transform.position);
 				if(r <= range || range == 0f){
 					target = o;
 					range = r;
