@@ -52,13 +52,7 @@ public class SpriteButton : MonoBehaviour {
 		// Target must have Message: without DontRequireReceiver, Unity logs an error when no
 		// receiver exists.
 		Target.SendMessage(Message);
-		if (ScaleTarget) {
-			iTween.ScaleTo(AnimationTarget, InitialTargetScale, TimeToScale);
-		}
-		GoTweenConfig config = new GoTweenConfig();
-		config.setUpdateType(GoUpdateType.TimeScaleIndependentUpdate);
-		config.scale(InitialScale, false);
-		Go.to(transform, TimeToScale, config);
+		OnMouseExit();
 	}
 
 }
