@@ -14,6 +14,13 @@ public class SettingsTests : GameTest
 		Assert.True(condition());
 	}
 
+	/// <summary>Presses Stream until the playlist has loaded, which shows as the label leaving its idle text.</summary>
+	void StreamWhenLoaded(GUIText label)
+	{
+		string idle = label.text;
+		WaitFor(() => { if (label.text == idle) Do("press MusicStream Stream"); return label.text != idle; });
+	}
+
 	static string Label(string name) { return Host.Find(name).GetComponent<UILabel>().text; }
 
 	[Fact]
@@ -78,9 +85,8 @@ public class SettingsTests : GameTest
 			Assert.True(SoundController.Instance.MusicPlayer.isPlaying);
 			Do("press GameController EnableStream true");
 			Assert.True(GameController.allowStream);
-			Thread.Sleep(200);
-			Do("wait 0.5", "press MusicStream Stream");
 			var label = MusicStream.Instance.TrackLabel;
+			StreamWhenLoaded(label);
 			WaitFor(() => label.text.EndsWith(".mp3"));
 			Assert.Contains(label.text, new[] { "Space Walk.mp3", "Moon Dust.mp3" });
 			Assert.True(MusicStream.Instance.MusicSource.isPlaying);
@@ -111,11 +117,16 @@ public class SettingsTests : GameTest
 			NoErrors();
 			web.Add("/Music/playlist.txt", "Missing.mp3;Moon Dust.mp3");
 			load();
-			Do("press MusicStream Stream");
+			StreamWhenLoaded(label);
 			WaitFor(() => label.text.EndsWith(".mp3"));
 			Assert.False(music.isPlaying);
 			web.Add("/Music/Moon Dust.mp3", "ID3");
-			for (int i = 0; i < 70 && !(label.text == "Moon Dust.mp3" && music.isPlaying); i++) { Thread.Sleep(20); Do("wait 1"); }
+			// a second of play at a time; a track that is loading gets real time to arrive
+			for (int i = 0; i < 70 && !(label.text == "Moon Dust.mp3" && music.isPlaying); i++)
+			{
+				Do("wait 1");
+				WaitFor(() => label.text != "loading next track...");
+			}
 			Assert.True(label.text == "Moon Dust.mp3" && music.isPlaying);
 			web.Add("/Music/playlist.txt", "Moon Dust.mp3; \n");
 			load();

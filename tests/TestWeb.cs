@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -9,8 +9,9 @@ using System.Threading.Tasks;
 public sealed class TestWeb : IDisposable
 {
 	readonly HttpListener listener = new HttpListener();
-	public readonly Dictionary<string, byte[]> Files = new Dictionary<string, byte[]>();
-	public readonly List<string> Asked = new List<string>();
+	// The server answers on its own thread while a test reads and adds, so both are concurrent.
+	public readonly ConcurrentDictionary<string, byte[]> Files = new ConcurrentDictionary<string, byte[]>();
+	public readonly ConcurrentQueue<string> Asked = new ConcurrentQueue<string>();
 	public string Address { get; private set; }
 
 	public TestWeb()
@@ -34,7 +35,7 @@ public sealed class TestWeb : IDisposable
 			HttpListenerContext c;
 			try { c = await listener.GetContextAsync(); } catch (Exception) { return; }
 			string path = Uri.UnescapeDataString(c.Request.Url.AbsolutePath);
-			lock (Asked) Asked.Add(path);
+			Asked.Enqueue(path);
 			byte[] body;
 			c.Response.StatusCode = Files.TryGetValue(path, out body) ? 200 : 404;
 			if (body != null) c.Response.OutputStream.Write(body, 0, body.Length);
